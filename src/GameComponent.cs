@@ -190,6 +190,7 @@ public class GameComponent : MonoBehaviour
 	{
 		mPassedGates++;
 		scoreText.text = mPassedGates.ToString();
+		AdaptScoreFontSize();
 		RefreshUI();
 
 		// Every tenth gate plays the alternate sound, e.g. gates 10, 20, 30.
@@ -227,7 +228,7 @@ public class GameComponent : MonoBehaviour
         {
 			ColorSet colorSet;
 			string description;
-			if (PlayerManager.Instance.GetSelectedGameplay() == Gameplay.Tap)
+			if (PlayerManager.Instance.GetSelectedGameplay() == PlayerManager.GameplayType.Touch)
 			{
 				colorSet = ColorSet.Green;
 				description = Localizer.Shared.Localize("tricks.loop.tap.description");

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UnityEngine.UI.Extensions;
 using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
 using System.Collections;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using ColorShape;
 
 /// <summary>
 /// Tints the labels, example viewer, background and button states from one color set when the

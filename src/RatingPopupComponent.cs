@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using ColorShape;
 
 /// <summary>
 /// Star-rating prompt: one tap colours stars up to the chosen count, sends the rating, and after

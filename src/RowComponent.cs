@@ -1,4 +1,5 @@
 using UnityEngine;
+using ColorShape;
 
 /// <summary>
 /// A pooled row of level elements: up to three gates, three loots and three obstacles are reused

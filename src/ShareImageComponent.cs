@@ -1,5 +1,6 @@
 using UnityEngine;
 using TMPro;
+using ColorShape;
 
 public class ShareImageComponent : MonoBehaviour {
 	public SpriteRenderer badgeIOS;

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
+using ColorShape;
 
 public class StoreComponent : MonoBehaviour {
 	public Button backButton;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using ColorShape;
 
 /// <summary>
 /// Swipe tutorial hint that tints the hand and the halo with the shared color.

@@ -1,4 +1,5 @@
 using UnityEngine;
+using ColorShape;
 
 /// <summary>
 /// Shows a symbol as a tinted sprite of its shape.

@@ -2,6 +2,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using ColorShape;
 
 /// <summary>
 /// Shop cell for a single trail skin. Its button unlocks the skin or selects it, and the cell

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using ColorShape;
 
 public class TapExampleViewer : ExampleViewer
 {

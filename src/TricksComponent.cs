@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
+using ColorShape;
 
 public class TricksComponent : MonoBehaviour {
     public Canvas canvas;

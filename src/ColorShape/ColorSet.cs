@@ -1,0 +1,44 @@
+namespace ColorShape
+{
+	/// <summary>
+	/// The colours a symbol can take.
+	/// </summary>
+	public enum ColorSet
+	{
+		Blue,
+		Cyan,
+		Green,
+		Orange,
+		Pink,
+		Purple,
+		Red,
+		Yellow,
+	}
+
+	/// <summary>
+	/// The theme colours of a run, one for every 10 points, in the order they come.
+	/// </summary>
+	public enum RankColorSet
+	{
+		Purple,
+		Pink,
+		Red,
+		Yellow,
+		Green,
+		BlueGreen,
+		Cyan,
+		Blue,
+		Orange,
+	}
+
+	/// <summary>
+	/// The screens whose scenery takes a tint.
+	/// </summary>
+	public enum SceneryColorSet
+	{
+		Home,
+		GameOver,
+		Store,
+		Customization,
+	}
+}

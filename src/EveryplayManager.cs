@@ -1,0 +1,32 @@
+/// <summary>
+/// Records the runs through Everyplay.
+/// </summary>
+public static class EveryplayManager
+{
+	public static void StartRecording()
+	{
+		Everyplay.StartRecording();
+	}
+
+	public static void PauseRecording()
+	{
+		if (Everyplay.IsRecording())
+			Everyplay.PauseRecording();
+	}
+
+	public static void ResumeRecording()
+	{
+		if (Everyplay.IsPaused())
+			Everyplay.ResumeRecording();
+	}
+
+	public static void StopRecording()
+	{
+		Everyplay.StopRecording();
+	}
+
+	public static void SetMetadata(string key, object value)
+	{
+		Everyplay.SetMetadata(key, value);
+	}
+}

@@ -1,0 +1,263 @@
+// Stand-in for Unity IAP, a billing stand-in that answers unpaid: the store initializes on a later
+// frame with the builder's products (available, price 0), and every purchase fails on a later
+// frame with PaymentDeclined. Only a test's own call to AnswerPaid makes it answer paid.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
+
+namespace UnityEngine.Purchasing
+{
+	public enum ProductType
+	{
+		Consumable,
+		NonConsumable,
+	}
+
+	public enum PurchaseFailureReason
+	{
+		PaymentDeclined,
+		UserCancelled,
+	}
+
+	public enum InitializationFailureReason
+	{
+		PurchasingUnavailable,
+	}
+
+	public enum PurchaseProcessingResult
+	{
+		Complete,
+		Pending,
+	}
+
+	public interface IPurchasingModule
+	{
+	}
+
+	public class StandardPurchasingModule : IPurchasingModule
+	{
+		public static StandardPurchasingModule Instance()
+		{
+			return new StandardPurchasingModule();
+		}
+	}
+
+	public class ConfigurationBuilder
+	{
+		internal List<Product> mProducts = new List<Product>();
+
+		public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
+		{
+			return new ConfigurationBuilder();
+		}
+
+		public ConfigurationBuilder AddProduct(string id, ProductType type)
+		{
+			mProducts.Add(new Product { definition = new ProductDefinition { id = id }, metadata = new ProductMetadata(), availableToPurchase = true });
+			return this;
+		}
+	}
+
+	public class ProductDefinition
+	{
+		public string id { get; internal set; }
+	}
+
+	public class ProductMetadata
+	{
+		public decimal localizedPrice { get; internal set; }
+
+		public string localizedPriceString
+		{
+			get { return localizedPrice.ToString("0.00"); }
+		}
+	}
+
+	public class Product
+	{
+		public ProductDefinition definition { get; internal set; }
+		public ProductMetadata metadata { get; internal set; }
+		public bool availableToPurchase { get; internal set; }
+		public string receipt { get; internal set; }
+	}
+
+	public class ProductCollection
+	{
+		internal List<Product> mAll;
+
+		public Product WithID(string id)
+		{
+			return mAll.FirstOrDefault(p => p.definition.id == id);
+		}
+	}
+
+	public class PurchaseEventArgs
+	{
+		public Product purchasedProduct { get; internal set; }
+	}
+
+	public interface IStoreController
+	{
+		ProductCollection products { get; }
+
+		void InitiatePurchase(Product product);
+	}
+
+	public interface IStoreExtension
+	{
+	}
+
+	public interface IAppleExtensions : IStoreExtension
+	{
+		void RestoreTransactions(Action<bool> callback);
+	}
+
+	public interface IExtensionProvider
+	{
+		T GetExtension<T>() where T : IStoreExtension;
+	}
+
+	public interface IStoreListener
+	{
+		void OnInitialized(IStoreController controller, IExtensionProvider extensions);
+		void OnInitializeFailed(InitializationFailureReason error);
+		PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
+		void OnPurchaseFailed(Product product, PurchaseFailureReason reason);
+	}
+
+	public static class UnityPurchasing
+	{
+		static string mPaidReceipt;
+
+		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
+		{
+			Store store = new Store { mListener = listener, products = new ProductCollection { mAll = builder.mProducts } };
+			Host.Later(() => listener.OnInitialized(store, store));
+		}
+
+		/// <summary>
+		/// For a test only: purchases from now on are answered paid, with this receipt.
+		/// </summary>
+		public static void AnswerPaid(string receipt)
+		{
+			mPaidReceipt = receipt;
+		}
+
+		internal static void Reset()
+		{
+			mPaidReceipt = null;
+		}
+
+		/// <summary>
+		/// The Android store: it has no Apple extensions.
+		/// </summary>
+		class Store : IStoreController, IExtensionProvider
+		{
+			internal IStoreListener mListener;
+
+			public ProductCollection products { get; set; }
+
+			public void InitiatePurchase(Product product)
+			{
+				string receipt = mPaidReceipt;
+				Host.Later(() =>
+				{
+					if (receipt == null)
+					{
+						mListener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+						return;
+					}
+					product.receipt = receipt;
+					mListener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
+				});
+			}
+
+			public T GetExtension<T>() where T : IStoreExtension
+			{
+				return default(T);
+			}
+		}
+	}
+}
+
+namespace UnityEngine.Purchasing.Security
+{
+	public class IAPSecurityException : Exception
+	{
+		public IAPSecurityException(string message) : base(message)
+		{
+		}
+	}
+
+	/// <summary>
+	/// Checks a receipt with the keys it is given: a Google Play receipt's signature with the Google
+	/// public key and its package with the bundle id. A store without a key refuses every receipt.
+	/// </summary>
+	public class CrossPlatformValidator
+	{
+		byte[] mGooglePublicKey;
+		byte[] mAppleRootCert;
+		string mAppBundleId;
+
+		public CrossPlatformValidator(byte[] googlePublicKey, byte[] appleRootCert, string appBundleId)
+		{
+			mGooglePublicKey = googlePublicKey;
+			mAppleRootCert = appleRootCert;
+			mAppBundleId = appBundleId;
+		}
+
+		public void Validate(string unityIAPReceipt)
+		{
+			try
+			{
+				JsonElement receipt = JsonDocument.Parse(unityIAPReceipt).RootElement;
+				string store = receipt.GetProperty("Store").GetString();
+				if (store != "GooglePlay")
+					throw new IAPSecurityException(mAppleRootCert.Length == 0 ? "No Apple root certificate to check the receipt with" : "Only Google Play receipts are checked here");
+				if (mGooglePublicKey.Length == 0)
+					throw new IAPSecurityException("No Google Play public key to check the receipt with");
+
+				JsonElement payload = JsonDocument.Parse(receipt.GetProperty("Payload").GetString()).RootElement;
+				string json = payload.GetProperty("json").GetString();
+				using (RSA rsa = RSA.Create())
+				{
+					int read;
+					rsa.ImportSubjectPublicKeyInfo(mGooglePublicKey, out read);
+					if (!rsa.VerifyData(Encoding.UTF8.GetBytes(json), Convert.FromBase64String(payload.GetProperty("signature").GetString()), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1))
+						throw new IAPSecurityException("The receipt's signature is not valid");
+				}
+				if (JsonDocument.Parse(json).RootElement.GetProperty("packageName").GetString() != mAppBundleId)
+					throw new IAPSecurityException("The receipt is for another application");
+			}
+			catch (Exception e) when (!(e is IAPSecurityException))
+			{
+				throw new IAPSecurityException("The receipt could not be read: " + e.Message);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The obfuscated Google Play key of the game: this build holds none.
+	/// </summary>
+	public static class GooglePlayTangle
+	{
+		public static byte[] Data()
+		{
+			return new byte[0];
+		}
+	}
+
+	/// <summary>
+	/// The obfuscated Apple root certificate of the game: this build holds none.
+	/// </summary>
+	public static class AppleTangle
+	{
+		public static byte[] Data()
+		{
+			return new byte[0];
+		}
+	}
+}

@@ -1,5 +1,5 @@
-// Stand-in for Google Mobile Ads: no ad network is reached. A load succeeds on a later frame;
-// what would show on screen is printed.
+// Stand-in for Google Mobile Ads: no ad network is reached. A load succeeds a second later, as a
+// network answer would come; what would show on screen is printed.
 using System;
 using UnityEngine;
 
@@ -35,6 +35,8 @@ namespace GoogleMobileAds.Api
 	/// </summary>
 	public class BannerView
 	{
+		internal const int loadFrames = 60;
+
 		bool mLoaded;
 		bool mShown;
 		bool mVisible;
@@ -45,7 +47,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			Host.Later(() => { mLoaded = true; Refresh(); });
+			Host.Later(() => { mLoaded = true; Refresh(); }, loadFrames);
 		}
 
 		public void Show()
@@ -86,7 +88,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			Host.Later(() => mLoaded = true);
+			Host.Later(() => mLoaded = true, BannerView.loadFrames);
 		}
 
 		public bool IsLoaded()
@@ -132,7 +134,7 @@ namespace GoogleMobileAds.Api
 				mLoaded = true;
 				if (OnAdLoaded != null)
 					OnAdLoaded(this, EventArgs.Empty);
-			});
+			}, BannerView.loadFrames);
 		}
 
 		public bool IsLoaded()

@@ -1,6 +1,7 @@
 // Stand-in for Unity IAP, a billing stand-in that answers unpaid: the store initializes on a later
-// frame with the builder's products (available, price 0), and every purchase fails on a later
-// frame with PaymentDeclined. Only a test's own call to AnswerPaid makes it answer paid.
+// frame with the builder's products (available, price 0), and every purchase fails a second later,
+// as the store's dialog would, with PaymentDeclined. Only a test's own call to AnswerPaid makes it
+// answer paid.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -172,7 +173,7 @@ namespace UnityEngine.Purchasing
 					}
 					product.receipt = receipt;
 					mListener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
-				});
+				}, 60);
 			}
 
 			public T GetExtension<T>() where T : IStoreExtension

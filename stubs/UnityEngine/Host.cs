@@ -89,7 +89,7 @@ namespace UnityEngine
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 
-			foreach (var later in mLater.Where(l => l.Key < mFrame).ToList())
+			foreach (var later in mLater.Where(l => l.Key <= mFrame).ToList())
 			{
 				mLater.Remove(later);
 				later.Value();
@@ -178,11 +178,12 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Runs the action at the start of a later frame, as an answer from outside comes.
+		/// Runs the action at the start of a later frame, that many frames on, as an answer from
+		/// outside comes.
 		/// </summary>
-		internal static void Later(Action action)
+		internal static void Later(Action action, int frames = 1)
 		{
-			mLater.Add(new KeyValuePair<int, Action>(mFrame, action));
+			mLater.Add(new KeyValuePair<int, Action>(mFrame + frames, action));
 		}
 
 		internal static int CurrentFrame

@@ -66,6 +66,11 @@ namespace UnityEngine
 		{
 			Array.Copy(positions, mPositions, Math.Min(positions.Length, mPositions.Length));
 		}
+
+		public Vector3 GetPosition(int index)
+		{
+			return mPositions[index];
+		}
 	}
 
 	public enum TextureFormat

@@ -51,9 +51,13 @@ public static class Commands
 		}
 		Camera camera = Camera.main;
 		Host.Frame();
-		// A scene that has just loaded starts before the player can see it.
+		// A scene that has just loaded starts, and its first animations play, before the player
+		// can see it.
 		if (Camera.main != camera)
+		{
 			Host.Frame();
+			Host.Frame();
+		}
 		return !Host.QuitRequested;
 	}
 

@@ -1,0 +1,515 @@
+using System.IO;
+using System.Linq;
+using ColorShape;
+using ColorShape.UI;
+using UnityEngine;
+using UnityEngine.UI.Extensions;
+using Xunit;
+
+/// <summary>
+/// One test a job of the game, each from the start as a player goes.
+/// </summary>
+public class JobTests : GameTest
+{
+	static readonly string tutorialAchievement = "ACHIEVEMENT_ID_TUTORIAL";
+
+	void StartLaterRun()
+	{
+		Player.TutoDisplayed();
+		Scenes.Start();
+		Do("click OnPlayButtonClicked");
+	}
+
+	[Fact]
+	public void HomeShowsCoinsRecordPriceAndAHeroWithTheChosenTrail()
+	{
+		Scenes.Start();
+		Player.CreditCoins(120);
+		Player.Record = 15;
+		Player.SelectTailSkin(TailSkinProvider.Shared.GetSkin("comet"));
+
+		string screen = Show();
+		Assert.Contains("Coins: 120", screen);
+		Assert.Contains("Record: 15", screen);
+		Assert.Contains("NoAdsPrice: PURCHASE", screen);
+		CustomableHero hero = Find<CustomableHero>();
+		Color heroColor = hero.box.colorSet.GetMainColor();
+		Assert.Equal(heroColor, hero.GetComponent<SpriteRenderer>().color);
+		Assert.NotNull(hero.GetComponent<SpriteRenderer>().sprite);
+		Assert.Equal(heroColor, Find<HomeComponent>().customizeButton.colors.normalColor);
+		TrailSkinRenderer trail = hero.GetComponentsInChildren<TrailSkinRenderer>().Single();
+		Assert.True(trail.IsActive);
+		Assert.Equal(Resources.Load<TrailSkinRenderer>("Trails/Comet").GetComponent<ParticleSystem>().main.startColor, trail.GetComponent<ParticleSystem>().main.startColor);
+	}
+
+	[Fact]
+	public void SoundButtonMutesAndTheMuteIsKept()
+	{
+		Scenes.Start();
+		AudioSource audio = SoundManager.Instance.GetComponent<AudioSource>();
+
+		Do("click OnSoundButtonClicked");
+		Assert.True(SoundManager.Instance.isMute);
+		Do("wait 0.1");
+		CircleButton soundButton = Find<HomeComponent>().soundButton;
+		Assert.Equal(CircleButton.Icon.SoundOff, soundButton.icon);
+		Assert.Equal(AssetLoader.GetSprite(CircleButton.Icon.SoundOff), soundButton.iconImage.sprite);
+
+		audio.clip = null;
+		Do("click OnCustomizeButtonClicked", "click OnBackButtonClicked");
+		Assert.Null(audio.clip);
+		Assert.Equal(CircleButton.Icon.SoundOff, Find<HomeComponent>().soundButton.icon);
+
+		Do("click OnSoundButtonClicked", "click OnCustomizeButtonClicked");
+		Assert.Equal("click", audio.clip.name);
+	}
+
+	[Fact]
+	public void PlayChoosesSwipeControlsWhenNoneIsChosenAndOpensTheGame()
+	{
+		Scenes.Start();
+		Assert.False(Player.HasSelectedGameplay);
+
+		Do("click OnPlayButtonClicked");
+
+		Assert.Equal("Game", Host.ActiveScene);
+		Assert.True(Player.HasSelectedGameplay);
+		Assert.Equal(PlayerManager.GameplayType.Swipe, Player.GetSelectedGameplay());
+	}
+
+	[Fact]
+	public void ChosenTapControlsAreKeptAndMoveTheHeroByTaps()
+	{
+		Scenes.Start();
+		Do("click OnPlayButtonClicked", "click OnPauseButtonClicked", "click OnGameplayButtonClicked");
+		Assert.Equal("Gameplay", Host.ActiveScene);
+
+		Do("click OnTapGameplayButtonClicked");
+		Assert.Equal("Game", Host.ActiveScene);
+		Assert.Equal(PlayerManager.GameplayType.Touch, Player.GetSelectedGameplay());
+		Host.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(100f, 900f) });
+		Do("wait 0.3");
+		Assert.Equal(0, Find<HeroComponent>().Hero.PathPosition);
+
+		Do("click OnPauseButtonClicked", "click OnGameplayButtonClicked", "back");
+		Assert.Equal("Game", Host.ActiveScene);
+		Assert.Equal(PlayerManager.GameplayType.Touch, Player.GetSelectedGameplay());
+	}
+
+	[Fact]
+	public void MatchingGatesScoreAndSpeedUpAndAWrongGateEndsTheRunWithTheScore()
+	{
+		Player.TrickDisplayed(Tricks.Loop);
+		StartLaterRun();
+		Symbol firstSymbol = Find<HeroComponent>().Hero.Symbol;
+
+		Play(() => Score == 10);
+		Assert.Equal(10, Score);
+		Assert.NotSame(firstSymbol, Find<HeroComponent>().Hero.Symbol);
+		Assert.Equal(-(3.2f + 10 * 0.015f), Find<RowComponent>().GetComponent<Rigidbody2D>().velocity.y, 4);
+		Assert.Equal(RankColorSet.Pink.GetBackgroundColor(), Camera.main.backgroundColor);
+
+		Die();
+		Assert.Equal("GameOver", Host.ActiveScene);
+		Assert.Contains("Points: " + LastScore, Show());
+	}
+
+	[Fact]
+	public void LootIsCountedWithItsSoundAndTheFirstDiamondIsAnAchievement()
+	{
+		StartLaterRun();
+		GameComponent game = Find<GameComponent>();
+
+		Play(() => game.coinsCounter.countText.text == "1");
+		Assert.Equal("1", game.coinsCounter.countText.text);
+		Assert.Equal("coin", SoundManager.Instance.GetComponent<AudioSource>().clip.name);
+
+		GameEventManager.TriggerOnLootCollected(new Loot(Loot.LootType.Diamond, 0));
+		Assert.Equal("1", game.diamondsCounter.countText.text);
+		Assert.Equal("diamond", SoundManager.Instance.GetComponent<AudioSource>().clip.name);
+		Assert.True(Player.HaveUnlockAchievement("ACHIEVEMENT_ID_FIRST_DIAMOND"));
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void AHoleOrABarrierInTheHerosLaneKillsIt(bool hole)
+	{
+		StartLaterRun();
+		HeroComponent hero = Find<HeroComponent>();
+		Row row = new Row(0f);
+		row.AddLevelElement(hole ? (LevelElement)new Hole(hero.Hero.PathPosition) : new Barrier(hero.Hero.PathPosition));
+
+		Host.Roots.Select(r => r.GetComponent<RowComponent>()).Last(r => r != null).Display(row, hero.transform.position);
+		Do("wait 1");
+
+		Assert.True(hero.Hero.IsDead);
+		Assert.Equal("GameOver", Host.ActiveScene);
+	}
+
+	[Fact]
+	public void TheFirstRunTeachesSwipesAndHintsThenIsRecorded()
+	{
+		Scenes.Start();
+		Do("click OnPlayButtonClicked", "right");
+		Assert.Contains("SwipeHint: Swipe left", Show());
+		Assert.Equal(1, Find<HeroComponent>().Hero.PathPosition);
+
+		Do("left", "wait 1", "left", "wait 1", "right", "wait 1", "right", "wait 3");
+		Assert.DoesNotContain("SwipeHint", Show());
+		float stoppedAt = Find<RowComponent>().transform.position.y;
+		Do("wait 1");
+		Assert.Equal(stoppedAt, Find<RowComponent>().transform.position.y);
+		Assert.Contains("Hint: Match the colour", Show());
+
+		Play(() => Score == 5);
+		Assert.Equal(5, Score);
+		Assert.True(Player.IsTutoDisplayed());
+		Assert.True(Player.HaveUnlockAchievement(tutorialAchievement));
+
+		Die();
+		Do("click OnReplayButtonClicked");
+		Assert.DoesNotContain("SwipeHint", Show());
+		Assert.True(Find<RowComponent>().GetComponent<Rigidbody2D>().velocity.y < 0f);
+	}
+
+	[Fact]
+	public void PauseStopsTimeAndItsPopupResumesExitsAndReplaysTheTutorial()
+	{
+		StartLaterRun();
+		Do("back");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Contains("Title: Pause", Show());
+		float y = Find<RowComponent>().transform.position.y;
+		Do("wait 1");
+		Assert.Equal(y, Find<RowComponent>().transform.position.y);
+
+		Do("click OnResumeButtonClicked");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.DoesNotContain("Pause", Show());
+
+		Do("click OnPauseButtonClicked", "click OnTutorialButtonClicked");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Player.IsTutoDisplayed());
+		Assert.Contains("SwipeHint: Swipe left", Show());
+
+		Do("click OnPauseButtonClicked", "click OnExitButtonClicked");
+		Assert.Equal("Home", Host.ActiveScene);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void GameOverShowsPointsRecordAndLootCoinsThenCreditsThemOnce()
+	{
+		StartLaterRun();
+		Play(() => Score == 2);
+		GameEventManager.TriggerOnLootCollected(new Loot(Loot.LootType.Coin, 0));
+		GameEventManager.TriggerOnLootCollected(new Loot(Loot.LootType.Coin, 0));
+		GameEventManager.TriggerOnLootCollected(new Loot(Loot.LootType.Diamond, 0));
+		Die();
+
+		string screen = Show();
+		Assert.Contains("Points: " + LastScore, screen);
+		Assert.Contains("RecordTitle: New record", screen);
+		Assert.Contains("DiamondsDetails: 1 x <sprite=0>= 10", screen);
+		Assert.Contains("CoinsDetails: 2 x <sprite=0>= 2", screen);
+		Do("wait 1");
+		Assert.Contains("CoinsValue: 12", Show());
+		Assert.Equal(12, Player.Coins);
+
+		Do("click OnHomeButtonClicked");
+		Assert.Equal(12, Player.Coins);
+		Assert.Contains("Record: " + LastScore, Show());
+	}
+
+	[Fact]
+	public void GameOverButtonsReplayShareAndOpenTheStoreAndThePlatform()
+	{
+		StartLaterRun();
+		Die();
+
+		Do("click OnShareButtonClicked", "wait 2");
+		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "screenshot.png")));
+		Assert.Contains("[Share] Play ColorShape | I scored 0 points", Printed.ToString());
+		Do("click OnLeaderboardButtonClicked", "click OnAchievementsButtonClicked");
+		Assert.Contains("[Social] shows the leaderboards", Printed.ToString());
+		Assert.Contains("[Social] shows the achievements", Printed.ToString());
+
+		Do("click OnNoAdsButtonClicked");
+		Assert.Contains("Message: Loading", Show());
+		Do("wait 1");
+		Assert.DoesNotContain("Message: Loading", Show());
+
+		Do("click GameOverComponent.OnCoinsCounterClicked");
+		Assert.Equal("Store", Host.ActiveScene);
+		Do("click OnBackButtonClicked");
+		Assert.Equal("Home", Host.ActiveScene);
+		Do("click OnPlayButtonClicked");
+		Die();
+		Do("click OnReplayButtonClicked");
+		Assert.Equal("Game", Host.ActiveScene);
+	}
+
+	[Fact]
+	public void TheRatingPromptComesEveryFewGamesUntilThePlayerRatesOrWrites()
+	{
+		StartLaterRun();
+		Die();
+		Do("click OnReplayButtonClicked");
+		Die();
+		Assert.DoesNotContain("Do you like the game?", Show());
+		Do("click OnReplayButtonClicked");
+		Die();
+		Assert.Contains("Title: Do you like the game?", Show());
+
+		Do("click OnClickLater");
+		Do("click OnReplayButtonClicked");
+		Die();
+		Assert.DoesNotContain("Do you like the game?", Show());
+		Do("click OnReplayButtonClicked");
+		Die();
+		Do("click OnReplayButtonClicked");
+		Die();
+		Do("click OnClickStar5", "wait 1");
+		Assert.Contains("Title: Thank you! Rate us on the store?", Show());
+		Do("click OnClickRateOnStore");
+		Assert.Contains("[Application] opens market://details?id=com.example.colorshape", Printed.ToString());
+		Assert.Contains("[Analytics] rate stars=5", Printed.ToString());
+
+		for (int game = 0; game < 3; game++)
+		{
+			Do("click OnReplayButtonClicked");
+			Die();
+		}
+		Assert.DoesNotContain("Do you like the game?", Show());
+	}
+
+	[Fact]
+	public void FewerStarsLeadToTheContactPopupAndAnEmail()
+	{
+		StartLaterRun();
+		for (int game = 0; game < 2; game++)
+		{
+			Die();
+			Do("click OnReplayButtonClicked");
+		}
+		Die();
+
+		Do("click OnClickStar3", "wait 1");
+		Assert.Contains("Title: Tell us what we can do better?", Show());
+		Do("click OnClickContact");
+		Assert.Contains("[Application] opens mailto:", Printed.ToString());
+		Assert.False(Player.CanDisplayRatingIncentive());
+	}
+
+	[Fact]
+	public void TheFirstRunOfTenPointsShowsTheLoopTrickOnce()
+	{
+		StartLaterRun();
+		Play(() => Score == 10);
+		Die();
+
+		Assert.Equal("Tricks", Host.ActiveScene);
+		Assert.Contains("Trick: Swipe left from the left lane", Show());
+		Assert.Equal(ColorSet.Pink, Find<SwipeExampleViewer>().TintColor);
+		Assert.True(Player.HasDisplayedTrick(Tricks.Loop));
+
+		Do("click OnContinueButtonClicked");
+		Assert.Equal("GameOver", Host.ActiveScene);
+		Assert.Contains("Points: " + LastScore, Show());
+	}
+
+	[Fact]
+	public void TheStoreListsFourPacksAndAnswersAPurchaseUnpaid()
+	{
+		Scenes.Start();
+		Do("click OnCoinsCounterClicked");
+
+		string screen = Show();
+		Assert.Contains("Pack1Coins: 500 <sprite=0>", screen);
+		Assert.Contains("Pack2Coins: 1,500 <sprite=0>", screen);
+		Assert.Contains("Pack3Coins: 7,500 <sprite=0>", screen);
+		Assert.Contains("Pack4Coins: 20,000 <sprite=0>", screen);
+		Assert.Contains("Pack4Price: Purchase", screen);
+
+		Do("click OnProductPack4Clicked");
+		Assert.Contains("Message: Loading", Show());
+		Do("wait 1");
+		Assert.DoesNotContain("Message: Loading", Show());
+		Assert.Equal(0, Player.Coins);
+
+		Do("click OnRestoreButtonClicked");
+		Assert.DoesNotContain("Message: Loading", Show());
+		Do("click OnBackButtonClicked");
+		Assert.Equal("Home", Host.ActiveScene);
+	}
+
+	[Fact]
+	public void ASkinIsSelectedOrBoughtWithCoinsAndShortCoinsOpenTheStore()
+	{
+		Scenes.Start();
+		Player.CreditCoins(100);
+		Do("click OnCustomizeButtonClicked");
+		Assert.Equal(new[] { "Selected", "Unlock", "Unlock" }, Find<TailSkinList>().GetComponentsInChildren<TailSkinCell>().Select(c => c.button.GetComponentInChildren<UnityEngine.UI.Text>().text));
+
+		Do("click OnButtonClicked 2");
+		Assert.Equal(0, Player.Coins);
+		Assert.Equal("comet", Player.SelectedTailSkin.identifier);
+		Assert.True(Player.HaveUnlockAchievement("ACHIEVEMENT_ID_FIRST_TRAIL"));
+		Assert.Contains("Coins: 0", Show());
+
+		Do("click OnButtonClicked 1");
+		Assert.Equal("default", Player.SelectedTailSkin.identifier);
+
+		Do("click OnButtonClicked 3");
+		Assert.Equal("Store", Host.ActiveScene);
+		Do("click OnBackButtonClicked");
+		Assert.Equal("Customization", Host.ActiveScene);
+	}
+
+	[Fact]
+	public void ARewardedVideoCreditsFiftyCoinsAndItsBadgeFollowsTheLoads()
+	{
+		StartLaterRun();
+		Die();
+		Do("wait 1");
+		Assert.Contains("FreeCoins: Free / +50 <sprite=0>", Show());
+
+		Do("click OnRewardedVideoButtonClicked");
+		Assert.Equal(50, Player.Coins);
+		Assert.DoesNotContain("FreeCoins", Show());
+		Do("wait 1.1");
+		Assert.Contains("FreeCoins: Free / +50 <sprite=0>", Show());
+	}
+
+	[Fact]
+	public void BannerAndInterstitialShowWhereTheyBelongAndNotOnceAdFree()
+	{
+		Player.TutoDisplayed();
+		Scenes.Start();
+		Do("wait 1");
+		Assert.EndsWith("[Ads] banner shown", Printed.ToString().Trim());
+		Do("click OnPlayButtonClicked");
+		Assert.EndsWith("[Ads] banner hidden", Printed.ToString().Trim());
+		Die();
+		Assert.Contains("[Ads] interstitial shown", Printed.ToString());
+		Assert.EndsWith("[Ads] banner shown", Printed.ToString().Trim());
+
+		Player.ActivateAdFree();
+		Assert.EndsWith("[Ads] banner hidden", Printed.ToString().Trim());
+		Printed.GetStringBuilder().Clear();
+		Do("click OnReplayButtonClicked");
+		Die();
+		Do("wait 1");
+		Assert.DoesNotContain("[Ads]", Printed.ToString());
+	}
+
+	[Fact]
+	public void AnAchievementIsSentUntilThePlatformConfirmsItThenNeverAgain()
+	{
+		AchievementManager.UnlockTutorialAchievement();
+		Assert.False(Player.HaveUnlockAchievement(tutorialAchievement));
+
+		Scenes.Start();
+		AchievementManager.UnlockTutorialAchievement();
+		AchievementManager.UnlockTutorialAchievement();
+		Assert.True(Player.HaveUnlockAchievement(tutorialAchievement));
+		Assert.Single(Printed.ToString().Split('\n'), l => l.Contains(tutorialAchievement));
+
+		AchievementManager.UnlockPointsAchievements(150);
+		Assert.True(Player.HaveUnlockAchievement("ACHIEVEMENT_ID_140_POINTS"));
+		Assert.False(Player.HaveUnlockAchievement("ACHIEVEMENT_ID_120_POINTS"));
+	}
+
+	[Fact]
+	public void TheRunIsRecordedAndItsEndSentToAnalytics()
+	{
+		StartLaterRun();
+		Assert.True(Everyplay.IsRecording());
+		Do("click OnPauseButtonClicked");
+		Assert.True(Everyplay.IsPaused());
+		Do("click OnResumeButtonClicked");
+		Assert.False(Everyplay.IsPaused());
+
+		Play(() => Score == 1);
+		Die();
+		Assert.False(Everyplay.IsRecording());
+		Assert.Equal(1, Everyplay.Metadata["score"]);
+		Assert.Equal(true, Everyplay.Metadata["new_record"]);
+		Assert.Contains("[Analytics] gameOver points=1, coins=0, gameTime=", Printed.ToString());
+		Do("click OnShareButtonClicked");
+		Assert.Contains("[Analytics] share isNewRecord=True, points=1", Printed.ToString());
+	}
+
+	[Fact]
+	public void AGoodRunRaisesTheStepTheNextRunStartsAt()
+	{
+		Player.TrickDisplayed(Tricks.Loop);
+		StartLaterRun();
+		Assert.Equal(-3.2f, Find<RowComponent>().GetComponent<Rigidbody2D>().velocity.y, 4);
+		Play(() => Score == 5);
+		Die();
+		Assert.Equal(1, Player.GetInitialLevelStep());
+
+		Do("click OnReplayButtonClicked");
+		Assert.Equal(-(3.2f + 5 * 0.015f), Find<RowComponent>().GetComponent<Rigidbody2D>().velocity.y, 4);
+	}
+
+	[Fact]
+	public void ALinkClickedInATextPicIsLogged()
+	{
+		GameObject text = new GameObject("Text", typeof(TextPic), typeof(testHref));
+		text.GetComponent<TextPic>().onHrefClick.Invoke("store");
+		Assert.Contains("Click on the store", Printed.ToString());
+	}
+
+	[Fact]
+	public void TheElectricArcJittersBetweenItsEnds()
+	{
+		StartLaterRun();
+		ElectricArcRenderer arc = Object.Instantiate(Find<RowComponent>().electricBarrierPrefab).GetComponentInChildren<ElectricArcRenderer>();
+		LineRenderer line = arc.GetComponent<LineRenderer>();
+		Do("wait 0.2");
+		float x = line.GetPosition(2).x;
+		Do("wait 0.2");
+
+		Assert.Equal(6, line.positionCount);
+		Assert.Equal(arc.origin.localPosition, line.GetPosition(0));
+		Assert.Equal(arc.destination.localPosition, line.GetPosition(5));
+		Assert.InRange(line.GetPosition(2).x, -0.1f, 0.1f);
+		Assert.NotEqual(x, line.GetPosition(2).x);
+	}
+
+	[Fact]
+	public void TheLoaderSpinsClockwise()
+	{
+		Scenes.Start();
+		LoaderOverlay loader = Object.Instantiate(Find<HomeComponent>().loaderPrefab);
+		Do("wait 0.5");
+		Assert.Equal(-loader.spinSpeed * 0.5f, loader.icon.transform.localEulerAngles.z, 1);
+	}
+
+	[Fact]
+	public void TheShareImageTakesTheRankColourOfItsScoreAndItsTexts()
+	{
+		StartLaterRun();
+		Die();
+		ShareImageComponent share = Object.Instantiate(Find<GameOverComponent>().shareImagePrefab).GetComponent<ShareImageComponent>();
+		share.Score = 25;
+		Do("wait 0.1");
+
+		Assert.Equal("25", share.scoreText.text);
+		Assert.Equal(RankColorSet.Red.GetPrimaryColor(), share.GetComponent<SpriteRenderer>().color);
+		Assert.Equal("My score", share.myScoreText.text);
+		Assert.Equal("Download it now", share.downloadText.text);
+	}
+
+	[Fact]
+	public void TheSpeedEmitterSitsAboveTheScreenAcrossItsWidth()
+	{
+		StartLaterRun();
+		SpeedRenderer speed = Find<SpeedRenderer>();
+		Assert.Equal(6f, speed.transform.position.y);
+		Assert.Equal(5f * 1080f / 1920f, speed.GetComponent<ParticleSystem>().shape.radius, 4);
+	}
+}

@@ -52,8 +52,8 @@ public static class Scenes
 			particles.startColor = Color.HSVToRGB(i / 3f, 1f, 1f);
 			Host.RegisterAsset("Trails/" + trails[i], trail);
 		}
-		Host.RegisterAsset("ExampleViewers/LoopSwipe", Viewer<SwipeExampleViewer>("LoopSwipe", null));
-		Host.RegisterAsset("ExampleViewers/LoopTouch", Viewer<TapExampleViewer>("LoopTouch", null));
+		Host.RegisterAsset("ExampleViewers/LoopSwipe", Viewer("LoopSwipe", null, typeof(SwipeExampleViewer)));
+		Host.RegisterAsset("ExampleViewers/LoopTouch", Viewer("LoopTouch", null, typeof(TapExampleViewer)));
 		BuildPrefabs();
 
 		Host.RegisterScene("Home", BuildHome);
@@ -108,16 +108,12 @@ public static class Scenes
 		return label;
 	}
 
-	static T Text<T>(string name, Transform parent) where T : TMP_Text
-	{
-		return Make<T>(name, parent);
-	}
-
 	static Counter MakeCounter(string name, Transform parent, Counter.Type type)
 	{
 		Counter counter = Make(name, parent, typeof(Image), typeof(HorizontalLayoutGroup), typeof(Counter)).GetComponent<Counter>();
 		counter.type = type;
-		counter.countText = Text<TextMeshProUGUI>(name, counter.transform);
+		counter.countText = Make<TextMeshProUGUI>(name, counter.transform);
+		counter.countText.text = "0";
 		return counter;
 	}
 
@@ -148,23 +144,27 @@ public static class Scenes
 		return Make<Canvas>("Canvas", null);
 	}
 
-	static T Viewer<T>(string name, Transform parent) where T : ExampleViewer
+	/// <summary>
+	/// A hand and its halo that show a control; a prefab when there is no parent.
+	/// </summary>
+	static ExampleViewer Viewer(string name, Transform parent, Type type)
 	{
-		GameObject go = parent == null ? Host.Prefab(name, typeof(RectTransform), typeof(T)) : Make(name, parent, typeof(RectTransform), typeof(T));
-		T viewer = go.GetComponent<T>();
+		GameObject go = parent == null ? Host.Prefab(name, typeof(RectTransform), type) : Make(name, parent, typeof(RectTransform), type);
 		Image hand = Make<Image>("Hand", go.transform);
 		Image halo = Make<Image>("Halo", go.transform);
-		if (viewer is SwipeExampleViewer)
+		SwipeExampleViewer swipe = go.GetComponent<SwipeExampleViewer>();
+		TapExampleViewer tap = go.GetComponent<TapExampleViewer>();
+		if (swipe != null)
 		{
-			((SwipeExampleViewer)(object)viewer).handImage = hand;
-			((SwipeExampleViewer)(object)viewer).swipeHaloImage = halo;
+			swipe.handImage = hand;
+			swipe.swipeHaloImage = halo;
 		}
 		else
 		{
-			((TapExampleViewer)(object)viewer).handImage = hand;
-			((TapExampleViewer)(object)viewer).tapHaloImage = halo;
+			tap.handImage = hand;
+			tap.tapHaloImage = halo;
 		}
-		return viewer;
+		return go.GetComponent<ExampleViewer>();
 	}
 
 	static T Popup<T>(string name, string title) where T : Component
@@ -241,12 +241,12 @@ public static class Scenes
 
 		mHint = Host.Prefab("Hint", typeof(Animator), typeof(Rigidbody2D), typeof(TutorialFeedback));
 		mHint.GetComponent<Animator>().AddEvent("DisplayOutro", "DestroyGameObject");
-		mHint.GetComponent<TutorialFeedback>().label = Text<TextMeshPro>("Hint", mHint.transform);
+		mHint.GetComponent<TutorialFeedback>().label = Make<TextMeshPro>("Hint", mHint.transform);
 
 		mSwipeHint = Host.Prefab("SwipeHint", typeof(RectTransform), typeof(TutorialSwipeComponent));
 		TutorialSwipeComponent swipe = mSwipeHint.GetComponent<TutorialSwipeComponent>();
-		swipe.swipeLeftViewer = Viewer<SwipeExampleViewer>("SwipeLeft", mSwipeHint.transform).gameObject;
-		swipe.swipeRightViewer = Viewer<SwipeExampleViewer>("SwipeRight", mSwipeHint.transform).gameObject;
+		swipe.swipeLeftViewer = Viewer("SwipeLeft", mSwipeHint.transform, typeof(SwipeExampleViewer)).gameObject;
+		swipe.swipeRightViewer = Viewer("SwipeRight", mSwipeHint.transform, typeof(SwipeExampleViewer)).gameObject;
 		swipe.swipeText = Label("SwipeHint", mSwipeHint.transform);
 
 		mPausePopup = Popup<PausePopupComponent>("PausePopup", "Pause");
@@ -264,13 +264,13 @@ public static class Scenes
 		ShareImageComponent share = mShareImage.GetComponent<ShareImageComponent>();
 		share.badgeIOS = Make<SpriteRenderer>("BadgeIOS", mShareImage.transform);
 		share.badgeAndroid = Make<SpriteRenderer>("BadgeAndroid", mShareImage.transform);
-		share.scoreText = Text<TextMeshPro>("ShareScore", mShareImage.transform);
-		share.myScoreText = Text<TextMeshPro>("ShareMyScore", mShareImage.transform);
-		share.downloadText = Text<TextMeshPro>("ShareDownload", mShareImage.transform);
+		share.scoreText = Make<TextMeshPro>("ShareScore", mShareImage.transform);
+		share.myScoreText = Make<TextMeshPro>("ShareMyScore", mShareImage.transform);
+		share.downloadText = Make<TextMeshPro>("ShareDownload", mShareImage.transform);
 
 		mCell = Host.Prefab("Cell", typeof(RectTransform), typeof(Button), typeof(TailSkinCell));
 		TailSkinCell cell = mCell.GetComponent<TailSkinCell>();
-		cell.priceLabel = Text<TextMeshProUGUI>("Price", mCell.transform);
+		cell.priceLabel = Make<TextMeshProUGUI>("Price", mCell.transform);
 		cell.iconImage = Make<Image>("Coin", mCell.transform);
 		cell.button = Make("Button", mCell.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
 		Label("Skin", cell.button.transform);
@@ -306,8 +306,8 @@ public static class Scenes
 		MakeScene();
 		GameplayComponent gameplay = Make<GameplayComponent>("Gameplay", null);
 		gameplay.clickFx = mClick;
-		gameplay.tapButton = MakeGameplayButton("Tap", ColorSet.Green, "Tap a side of the screen to move that way", Viewer<TapExampleViewer>("TapExample", gameplay.transform));
-		MakeGameplayButton("Swipe", ColorSet.Pink, "Swipe left or right to move that way", Viewer<SwipeExampleViewer>("SwipeExample", gameplay.transform));
+		gameplay.tapButton = MakeGameplayButton("Tap", ColorSet.Green, "Tap a side of the screen to move that way", Viewer("TapExample", gameplay.transform, typeof(TapExampleViewer)));
+		MakeGameplayButton("Swipe", ColorSet.Pink, "Swipe left or right to move that way", Viewer("SwipeExample", gameplay.transform, typeof(SwipeExampleViewer)));
 	}
 
 	static Button MakeGameplayButton(string title, ColorSet color, string description, ExampleViewer viewer)
@@ -356,7 +356,8 @@ public static class Scenes
 		GameComponent game = Make<GameComponent>("Game", null);
 		game.paths = paths;
 		game.popupCanvas = Make<Canvas>("PopupCanvas", null);
-		game.scoreText = Text<TextMeshProUGUI>("Score", canvas.transform);
+		game.scoreText = Make<TextMeshProUGUI>("Score", canvas.transform);
+		game.scoreText.text = "0";
 		game.coinsCounter = MakeCounter("Coins", canvas.transform, Counter.Type.Coins);
 		game.diamondsCounter = MakeCounter("Diamonds", canvas.transform, Counter.Type.Diamond);
 		game.pauseButton = Make<Button>("Pause", canvas.transform);
@@ -383,8 +384,8 @@ public static class Scenes
 		score.coinsValueText = Label("CoinsValue", score.transform);
 		score.recordTitleText = Label("RecordTitle", score.transform);
 		score.recordValueText = Label("RecordValue", score.transform);
-		score.diamondsDetailsText = Text<TextMeshProUGUI>("DiamondsDetails", score.transform);
-		score.coinsDetailsText = Text<TextMeshProUGUI>("CoinsDetails", score.transform);
+		score.diamondsDetailsText = Make<TextMeshProUGUI>("DiamondsDetails", score.transform);
+		score.coinsDetailsText = Make<TextMeshProUGUI>("CoinsDetails", score.transform);
 		score.newRecordFX = Clip("record");
 		gameOver.scoreViewer = score;
 
@@ -401,7 +402,7 @@ public static class Scenes
 
 		RewardedVideoButton video = Make<RewardedVideoButton>("FreeCoins", canvas.transform);
 		video.clickFx = mClick;
-		video.rewardText = Text<TextMeshProUGUI>("FreeCoins", video.transform);
+		video.rewardText = Make<TextMeshProUGUI>("FreeCoins", video.transform);
 		video.rewardImage = Make("Badge", video.transform, typeof(Image));
 	}
 
@@ -423,7 +424,7 @@ public static class Scenes
 		ProductButton[] packs = Enumerable.Range(1, 4).Select(i =>
 		{
 			ProductButton pack = Make("Pack" + i, canvas.transform, typeof(Button), typeof(ProductButton)).GetComponent<ProductButton>();
-			pack.amountLabel = Text<TextMeshProUGUI>("Pack" + i + "Coins", pack.transform);
+			pack.amountLabel = Make<TextMeshProUGUI>("Pack" + i + "Coins", pack.transform);
 			pack.purchaseText = Label("Pack" + i + "Price", pack.transform);
 			return pack;
 		}).ToArray();

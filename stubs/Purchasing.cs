@@ -31,7 +31,6 @@ namespace UnityEngine.Purchasing
 	public enum PurchaseProcessingResult
 	{
 		Complete,
-		Pending,
 	}
 
 	public interface IPurchasingModule

@@ -223,10 +223,6 @@ namespace UnityEngine
 		{
 			mValues[key] = value;
 		}
-
-		public static void Save()
-		{
-		}
 	}
 
 	public class TextAsset : Object

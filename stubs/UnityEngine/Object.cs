@@ -352,7 +352,7 @@ namespace UnityEngine
 	/// Position in the hierarchy. The world position is the parent's plus the local one; rotation
 	/// and scale are kept but not composed.
 	/// </summary>
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		[NonSerialized] internal Transform mParent;
 		[NonSerialized] internal List<Transform> mChildren = new List<Transform>();
@@ -381,11 +381,6 @@ namespace UnityEngine
 		public Transform GetChild(int index)
 		{
 			return mChildren[index];
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return mChildren.ToList().GetEnumerator();
 		}
 
 		public void SetParent(Transform newParent)

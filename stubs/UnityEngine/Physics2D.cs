@@ -13,8 +13,6 @@ namespace UnityEngine
 
 	public abstract class Collider2D : Behaviour
 	{
-		public Vector2 offset;
-
 		internal abstract Vector2 Size { get; }
 	}
 
@@ -29,15 +27,13 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Taken as a box of its own size, 1 × 1 unless the host sets another.
+	/// Taken as a 1 × 1 box.
 	/// </summary>
 	public class PolygonCollider2D : Collider2D
 	{
-		public Vector2 boxSize = new Vector2(1f, 1f);
-
 		internal override Vector2 Size
 		{
-			get { return boxSize; }
+			get { return new Vector2(1f, 1f); }
 		}
 	}
 
@@ -75,8 +71,8 @@ namespace UnityEngine
 
 		static bool Overlap(Collider2D a, Collider2D b)
 		{
-			Vector3 pa = a.transform.position + (Vector3)a.offset;
-			Vector3 pb = b.transform.position + (Vector3)b.offset;
+			Vector3 pa = a.transform.position;
+			Vector3 pb = b.transform.position;
 			return Math.Abs(pa.x - pb.x) * 2f < a.Size.x + b.Size.x && Math.Abs(pa.y - pb.y) * 2f < a.Size.y + b.Size.y;
 		}
 

@@ -147,7 +147,6 @@ namespace UnityEngine
 
 	public enum ParticleSystemStopBehavior
 	{
-		StopEmittingAndClear,
 		StopEmitting,
 	}
 

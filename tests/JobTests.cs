@@ -105,6 +105,7 @@ public class JobTests : GameTest
 
 		Play(() => Score == 10);
 		Assert.Equal(10, Score);
+		Assert.Equal(200f, Find<GameComponent>().scoreText.fontSize);
 		Assert.NotSame(firstSymbol, Find<HeroComponent>().Hero.Symbol);
 		Assert.Equal(-(3.2f + 10 * 0.015f), Find<RowComponent>().GetComponent<Rigidbody2D>().velocity.y, 4);
 		Assert.Equal(RankColorSet.Pink.GetBackgroundColor(), Camera.main.backgroundColor);

@@ -33,11 +33,6 @@ namespace UnityEngine
 		{
 			return new Vector2(v.x, v.y);
 		}
-
-		public override string ToString()
-		{
-			return string.Format("({0:F2}, {1:F2})", x, y);
-		}
 	}
 
 	public struct Vector3
@@ -102,11 +97,6 @@ namespace UnityEngine
 				return b;
 			t = Mathf.Clamp01(t);
 			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-
-		public override string ToString()
-		{
-			return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z);
 		}
 	}
 
@@ -187,11 +177,6 @@ namespace UnityEngine
 				case 4: return new Color(t, p, V);
 				default: return new Color(V, p, q);
 			}
-		}
-
-		public override string ToString()
-		{
-			return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 		}
 	}
 

@@ -53,11 +53,6 @@ namespace UnityEngine
 			return base.GetHashCode();
 		}
 
-		public override string ToString()
-		{
-			return name;
-		}
-
 		public static void Destroy(Object obj)
 		{
 			Host.Destroy(obj);
@@ -110,10 +105,6 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		/// <summary>
 		/// A RectTransform among the types becomes the object's transform, as Unity's UI objects have.
 		/// </summary>
@@ -130,11 +121,6 @@ namespace UnityEngine
 		public Transform transform
 		{
 			get { return mTransform; }
-		}
-
-		public GameObject gameObject
-		{
-			get { return this; }
 		}
 
 		public bool activeSelf
@@ -255,11 +241,6 @@ namespace UnityEngine
 		{
 			get { return mGameObject.name; }
 			set { mGameObject.name = value; }
-		}
-
-		public string tag
-		{
-			get { return mGameObject.tag; }
 		}
 
 		public bool CompareTag(string value)

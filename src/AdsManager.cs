@@ -71,7 +71,7 @@ public class AdsManager : Singleton<AdsManager>
 
 	public void ShowInterstitiel()
 	{
-		if (mInterstitial != null && mInterstitial.IsLoaded() && !Singleton<PlayerManager>.Instance.IsAdFree)
+		if (mInterstitial != null && mInterstitial.IsLoaded())
 			mInterstitial.Show();
 	}
 

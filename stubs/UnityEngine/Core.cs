@@ -320,7 +320,6 @@ namespace UnityEngine
 
 		public void AddEvent(string triggerOrState, params string[] messages)
 		{
-			mEvents = new Dictionary<string, string[]>(mEvents);
 			mEvents[triggerOrState] = messages;
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using GoogleMobileAds.Api;
 using UnityEngine;
 
@@ -95,9 +96,19 @@ public class AdsManager : Singleton<AdsManager>
 			RewardBasedVideoAd.Instance.Show();
 	}
 
+	/// <summary>
+	/// The ad events may arrive off the main thread, so the coins are credited through the
+	/// main-thread dispatcher, as RewardedVideoButton does.
+	/// </summary>
 	void HandleRewardBasedVideoRewarded(object sender, Reward args)
 	{
+		UnityMainThreadDispatcher.Instance().Enqueue(CreditRewardedCoins());
+	}
+
+	IEnumerator CreditRewardedCoins()
+	{
 		Singleton<PlayerManager>.Instance.CreditCoins(coinsByRewardedVideo);
+		yield return null;
 	}
 
 	/// <summary>

@@ -15,17 +15,13 @@ public class ElectricBarrierComponent : MonoBehaviour {
 	SpriteRenderer mUpNozzleRenderer;
 	SpriteRenderer mDownNozzleRenderer;
 
-	Barrier mBarrier;
-
 	/// <summary>
 	/// Assigning a Barrier copies its nozzle visibility flags, as HoleComponent does.
 	/// </summary>
 	public Barrier Barrier {
-		get { return mBarrier; }
 		set {
-			mBarrier = value;
-			showUpNozzle = mBarrier.ShowUpNozzle;
-			showDownNozzle = mBarrier.ShowDownNozzle;
+			showUpNozzle = value.ShowUpNozzle;
+			showDownNozzle = value.ShowDownNozzle;
 		}
 	}
 

@@ -10,14 +10,12 @@ public static class EveryplayManager
 
 	public static void PauseRecording()
 	{
-		if (Everyplay.IsRecording())
-			Everyplay.PauseRecording();
+		Everyplay.PauseRecording();
 	}
 
 	public static void ResumeRecording()
 	{
-		if (Everyplay.IsPaused())
-			Everyplay.ResumeRecording();
+		Everyplay.ResumeRecording();
 	}
 
 	public static void StopRecording()

@@ -34,7 +34,7 @@ public class Localizer
 		{
 			int separator = line.IndexOf('=');
 			if (separator > 0)
-				mStrings[line.Substring(0, separator).Trim()] = line.Substring(separator + 1).Trim().Replace("\\n", "\n");
+				mStrings[line.Substring(0, separator).Trim()] = line.Substring(separator + 1).Trim();
 		}
 	}
 

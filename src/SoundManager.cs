@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Plays the game's sound effects through one AudioSource, silent while muted. The mute is kept.
+/// Plays the game's sound effects through one AudioSource, each over the ones before, silent
+/// while muted. The mute is kept.
 /// </summary>
 [RequireComponent(typeof(AudioSource))]
 public class SoundManager : Singleton<SoundManager>
@@ -50,9 +51,7 @@ public class SoundManager : Singleton<SoundManager>
 		if (isMute)
 			return;
 
-		mAudioSource.clip = clip;
-		mAudioSource.volume = volume;
-		mAudioSource.Play();
+		mAudioSource.PlayOneShot(clip, volume);
 	}
 
 	#endregion

@@ -114,6 +114,10 @@ public class TailSkinCell : MonoBehaviour, ISelectHandler, IDeselectHandler
 
     public void OnSelect(BaseEventData eventData)
     {
+        if(OnCellFocused != null)
+        {
+            OnCellFocused(mSkin, this);
+        }
     }
 
     public void OnDeselect(BaseEventData eventData)

@@ -107,6 +107,7 @@ public class TailSkinList : MonoBehaviour
         if (skin.IsUnlocked())
         {
             Singleton<PlayerManager>.Instance.SelectTailSkin(skin);
+            RefreshCells();
         }
         else
         {

@@ -5,9 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
-using System.Text.Json;
 
 namespace UnityEngine.Purchasing
 {
@@ -193,49 +190,18 @@ namespace UnityEngine.Purchasing.Security
 	}
 
 	/// <summary>
-	/// Checks a receipt with the keys it is given: a Google Play receipt's signature with the Google
-	/// public key and its package with the bundle id. A store without a key refuses every receipt.
+	/// Checks a receipt with the keys it is given. This build's tangles hold none, so every receipt
+	/// is refused.
 	/// </summary>
 	public class CrossPlatformValidator
 	{
-		byte[] mGooglePublicKey;
-		byte[] mAppleRootCert;
-		string mAppBundleId;
-
 		public CrossPlatformValidator(byte[] googlePublicKey, byte[] appleRootCert, string appBundleId)
 		{
-			mGooglePublicKey = googlePublicKey;
-			mAppleRootCert = appleRootCert;
-			mAppBundleId = appBundleId;
 		}
 
 		public void Validate(string unityIAPReceipt)
 		{
-			try
-			{
-				JsonElement receipt = JsonDocument.Parse(unityIAPReceipt).RootElement;
-				string store = receipt.GetProperty("Store").GetString();
-				if (store != "GooglePlay")
-					throw new IAPSecurityException(mAppleRootCert.Length == 0 ? "No Apple root certificate to check the receipt with" : "Only Google Play receipts are checked here");
-				if (mGooglePublicKey.Length == 0)
-					throw new IAPSecurityException("No Google Play public key to check the receipt with");
-
-				JsonElement payload = JsonDocument.Parse(receipt.GetProperty("Payload").GetString()).RootElement;
-				string json = payload.GetProperty("json").GetString();
-				using (RSA rsa = RSA.Create())
-				{
-					int read;
-					rsa.ImportSubjectPublicKeyInfo(mGooglePublicKey, out read);
-					if (!rsa.VerifyData(Encoding.UTF8.GetBytes(json), Convert.FromBase64String(payload.GetProperty("signature").GetString()), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1))
-						throw new IAPSecurityException("The receipt's signature is not valid");
-				}
-				if (JsonDocument.Parse(json).RootElement.GetProperty("packageName").GetString() != mAppBundleId)
-					throw new IAPSecurityException("The receipt is for another application");
-			}
-			catch (Exception e) when (!(e is IAPSecurityException))
-			{
-				throw new IAPSecurityException("The receipt could not be read: " + e.Message);
-			}
+			throw new IAPSecurityException("No key to check the receipt with");
 		}
 	}
 

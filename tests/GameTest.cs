@@ -42,6 +42,14 @@ public abstract class GameTest : IDisposable
 			Commands.Execute(command, Printed);
 	}
 
+	/// <summary>
+	/// The lines printed so far that start with the prefix, e.g. "[Sound]".
+	/// </summary>
+	protected string[] Lines(string prefix)
+	{
+		return Printed.ToString().Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith(prefix)).ToArray();
+	}
+
 	protected string Show()
 	{
 		StringWriter screen = new StringWriter();

@@ -46,8 +46,6 @@ public class JobTests : GameTest
 	public void SoundButtonMutesAndTheMuteIsKept()
 	{
 		Scenes.Start();
-		AudioSource audio = SoundManager.Instance.GetComponent<AudioSource>();
-
 		Do("click OnSoundButtonClicked");
 		Assert.True(SoundManager.Instance.isMute);
 		Do("wait 0.1");
@@ -55,13 +53,10 @@ public class JobTests : GameTest
 		Assert.Equal(CircleButton.Icon.SoundOff, soundButton.icon);
 		Assert.Equal(AssetLoader.GetSprite(CircleButton.Icon.SoundOff), soundButton.iconImage.sprite);
 
-		audio.clip = null;
 		Do("click OnCustomizeButtonClicked", "click OnBackButtonClicked");
-		Assert.Null(audio.clip);
 		Assert.Equal(CircleButton.Icon.SoundOff, Find<HomeComponent>().soundButton.icon);
-
-		Do("click OnSoundButtonClicked", "click OnCustomizeButtonClicked");
-		Assert.Equal("click", audio.clip.name);
+		Do("click OnSoundButtonClicked", "click OnPlayButtonClicked");
+		Assert.Equal(new[] { "[Sound] click", "[Sound] click" }, Lines("[Sound]"));
 	}
 
 	[Fact]
@@ -102,6 +97,8 @@ public class JobTests : GameTest
 		Player.TrickDisplayed(Tricks.Loop);
 		StartLaterRun();
 		Symbol firstSymbol = Find<HeroComponent>().Hero.Symbol;
+		Assert.Equal(RankColorSet.Purple.GetBackgroundColor(), Camera.main.backgroundColor);
+		Assert.Equal(RankColorSet.Purple.GetPrimaryColor(), Find<GameComponent>().paths[0].material.color);
 
 		Play(() => Score == 10);
 		Assert.Equal(10, Score);
@@ -123,11 +120,11 @@ public class JobTests : GameTest
 
 		Play(() => game.coinsCounter.countText.text == "1");
 		Assert.Equal("1", game.coinsCounter.countText.text);
-		Assert.Equal("coin", SoundManager.Instance.GetComponent<AudioSource>().clip.name);
+		Assert.Equal("[Sound] coin", Lines("[Sound]").Last());
 
 		GameEventManager.TriggerOnLootCollected(new Loot(Loot.LootType.Diamond, 0));
 		Assert.Equal("1", game.diamondsCounter.countText.text);
-		Assert.Equal("diamond", SoundManager.Instance.GetComponent<AudioSource>().clip.name);
+		Assert.Equal("[Sound] diamond", Lines("[Sound]").Last());
 		Assert.True(Player.HaveUnlockAchievement("ACHIEVEMENT_ID_FIRST_DIAMOND"));
 	}
 
@@ -351,7 +348,7 @@ public class JobTests : GameTest
 		Scenes.Start();
 		Player.CreditCoins(100);
 		Do("click OnCustomizeButtonClicked");
-		Assert.Equal(new[] { "Selected", "Unlock", "Unlock" }, Find<TailSkinList>().GetComponentsInChildren<TailSkinCell>().Select(c => c.button.GetComponentInChildren<UnityEngine.UI.Text>().text));
+		Assert.Equal(new[] { "Selected", "Unlock", "Unlock" }, SkinButtons());
 
 		Do("click OnButtonClicked 2");
 		Assert.Equal(0, Player.Coins);
@@ -361,11 +358,19 @@ public class JobTests : GameTest
 
 		Do("click OnButtonClicked 1");
 		Assert.Equal("default", Player.SelectedTailSkin.identifier);
+		Assert.Equal(new[] { "Selected", "Select", "Unlock" }, SkinButtons());
+		Find<TailSkinList>().GetComponentsInChildren<TailSkinCell>()[2].OnSelect(null);
+		Assert.Equal(-2 * ((RectTransform)Find<TailSkinList>().transform).rect.width, Find<TailSkinList>().GetComponent<UnityEngine.UI.ScrollRect>().content.anchoredPosition.x);
 
 		Do("click OnButtonClicked 3");
 		Assert.Equal("Store", Host.ActiveScene);
 		Do("click OnBackButtonClicked");
 		Assert.Equal("Customization", Host.ActiveScene);
+	}
+
+	static string[] SkinButtons()
+	{
+		return Find<TailSkinList>().GetComponentsInChildren<TailSkinCell>().Select(c => c.button.GetComponentInChildren<UnityEngine.UI.Text>().text).ToArray();
 	}
 
 	[Fact]
@@ -389,15 +394,15 @@ public class JobTests : GameTest
 		Player.TutoDisplayed();
 		Scenes.Start();
 		Do("wait 1");
-		Assert.EndsWith("[Ads] banner shown", Printed.ToString().Trim());
+		Assert.Equal("[Ads] banner shown", Lines("[Ads]").Last());
 		Do("click OnPlayButtonClicked");
-		Assert.EndsWith("[Ads] banner hidden", Printed.ToString().Trim());
+		Assert.Equal("[Ads] banner hidden", Lines("[Ads]").Last());
 		Die();
 		Assert.Contains("[Ads] interstitial shown", Printed.ToString());
-		Assert.EndsWith("[Ads] banner shown", Printed.ToString().Trim());
+		Assert.Equal("[Ads] banner shown", Lines("[Ads]").Last());
 
 		Player.ActivateAdFree();
-		Assert.EndsWith("[Ads] banner hidden", Printed.ToString().Trim());
+		Assert.Equal("[Ads] banner hidden", Lines("[Ads]").Last());
 		Printed.GetStringBuilder().Clear();
 		Do("click OnReplayButtonClicked");
 		Die();
@@ -426,17 +431,12 @@ public class JobTests : GameTest
 	public void TheRunIsRecordedAndItsEndSentToAnalytics()
 	{
 		StartLaterRun();
-		Assert.True(Everyplay.IsRecording());
-		Do("click OnPauseButtonClicked");
-		Assert.True(Everyplay.IsPaused());
-		Do("click OnResumeButtonClicked");
-		Assert.False(Everyplay.IsPaused());
-
+		Do("click OnPauseButtonClicked", "click OnResumeButtonClicked");
 		Play(() => Score == 1);
 		Die();
-		Assert.False(Everyplay.IsRecording());
-		Assert.Equal(1, Everyplay.Metadata["score"]);
-		Assert.Equal(true, Everyplay.Metadata["new_record"]);
+
+		Assert.Equal(new[] { "started", "paused", "resumed", "stopped", "metadata score = 1", "metadata coins = 0", "metadata diamonds = 0", "metadata new_record = True", "metadata best_record = 1" },
+			Lines("[Everyplay] ").Select(l => l.Substring("[Everyplay] ".Length).Replace("recording ", "")));
 		Assert.Contains("[Analytics] gameOver points=1, coins=0, gameTime=", Printed.ToString());
 		Do("click OnShareButtonClicked");
 		Assert.Contains("[Analytics] share isNewRecord=True, points=1", Printed.ToString());

@@ -16,19 +16,19 @@ namespace ColorShape
 	}
 
 	/// <summary>
-	/// The theme colours of a run, one for every 10 points, in the order they come.
+	/// The theme colours of a run, one for every 10 points (Colors.GetRankColor gives the order).
 	/// </summary>
 	public enum RankColorSet
 	{
-		Purple,
-		Pink,
-		Red,
-		Yellow,
-		Green,
+		Blue,
 		BlueGreen,
 		Cyan,
-		Blue,
+		Green,
 		Orange,
+		Pink,
+		Purple,
+		Red,
+		Yellow,
 	}
 
 	/// <summary>

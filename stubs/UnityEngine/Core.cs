@@ -370,15 +370,13 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Keeps the clip it is told to play; no sound comes out.
+	/// No sound comes out: a clip that plays is printed.
 	/// </summary>
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-		public float volume = 1f;
-
-		public void Play()
+		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
+			Console.WriteLine("[Sound] " + clip.name);
 		}
 	}
 }

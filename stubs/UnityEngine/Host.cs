@@ -152,7 +152,6 @@ namespace UnityEngine
 			Resources.mLoaded.Clear();
 			Animator.mQueue.Clear();
 			Social.Reset();
-			Everyplay.Reset();
 			GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
 			UnityEngine.Purchasing.UnityPurchasing.Reset();
 		}

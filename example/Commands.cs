@@ -3,7 +3,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
+using ColorShape.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -62,7 +62,8 @@ public static class Commands
 	}
 
 	/// <summary>
-	/// The scene's name, each visible label, and in Game the hero and the gates rows on screen.
+	/// The scene's name, each visible label, on Home the hero and its trail, and in Game the hero
+	/// and the gates rows on screen.
 	/// </summary>
 	static void Show(TextWriter output)
 	{
@@ -75,6 +76,10 @@ public static class Commands
 			if (((Graphic)c).enabled && inView && !string.IsNullOrEmpty(text))
 				output.WriteLine(c.name + ": " + text.Replace("\n", " / "));
 		}
+
+		CustomableHero homeHero = Host.Roots.SelectMany(r => r.GetComponentsInChildren<CustomableHero>()).FirstOrDefault();
+		if (homeHero != null)
+			output.WriteLine("Hero: " + Describe(homeHero.Symbol) + ", trail " + Trail(homeHero));
 
 		HeroComponent hero = Host.Roots.Select(r => r.GetComponent<HeroComponent>()).FirstOrDefault(h => h != null);
 		if (hero == null || hero.Hero == null)
@@ -93,30 +98,37 @@ public static class Commands
 		}
 	}
 
+	/// <summary>
+	/// The trail that the hero shows: the one whose particles are of its colour.
+	/// </summary>
+	static string Trail(CustomableHero hero)
+	{
+		TrailSkinRenderer trail = hero.GetComponentInChildren<TrailSkinRenderer>();
+		return trail == null ? "none" : Scenes.trails.FirstOrDefault(name =>
+			Resources.Load<TrailSkinRenderer>("Trails/" + name).GetComponent<ParticleSystem>().main.startColor == trail.GetComponent<ParticleSystem>().main.startColor);
+	}
+
 	static string Describe(Symbol symbol)
 	{
 		return symbol == null ? "no symbol" : symbol.Color + " " + symbol.Shape;
 	}
 
 	/// <summary>
-	/// Calls the public method NAME (or Component.NAME) of the N-th active component that has it,
-	/// as the button wired to it would.
+	/// Presses the N-th button, active and interactable, whose click the scene wired to the method
+	/// NAME.
 	/// </summary>
 	static void Click(string name, int n, TextWriter output)
 	{
-		string[] parts = name.Split('.');
-		string method = parts[parts.Length - 1];
-		var targets = Host.Roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>())
-			.Where(c => parts.Length == 1 || c.GetType().Name == parts[0])
-			.Select(c => new { component = c, method = c.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes) })
-			.Where(t => t.method != null)
+		var buttons = Host.Roots.SelectMany(r => r.GetComponentsInChildren<Button>())
+			.Where(b => b.isActiveAndEnabled && b.interactable)
+			.Where(b => Enumerable.Range(0, b.onClick.GetPersistentEventCount()).Any(i => b.onClick.GetPersistentMethodName(i) == name))
 			.ToList();
-		if (targets.Count < n)
+		if (buttons.Count < n)
 		{
 			output.WriteLine("Nothing to click: " + name + (n > 1 ? " " + n : ""));
 			return;
 		}
-		targets[n - 1].method.Invoke(targets[n - 1].component, null);
+		buttons[n - 1].onClick.Invoke();
 	}
 
 	/// <summary>

@@ -1,11 +1,13 @@
 // The start does Unity's part: it builds the scenes and prefabs that Unity would load, with blank
-// placeholder art, the animation events the scripts rely on and the hero before the level.
+// placeholder art, the buttons wired to their handlers, the animation events the scripts rely on
+// and the hero before the level.
 using System;
 using System.Linq;
 using ColorShape;
 using ColorShape.UI;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -14,6 +16,7 @@ using UnityEngine.UI.Extensions;
 public static class Scenes
 {
 	static readonly float[] laneX = { -1.8f, 0f, 1.8f };
+	internal static readonly string[] trails = { "Default", "Comet", "Rainbow" };
 	const float heroY = -3f;
 
 	static LoaderOverlay mLoader;
@@ -44,7 +47,8 @@ public static class Scenes
 		Host.RegisterAsset("Sprites/Loots", Bundle(Enum.GetNames(typeof(Loot.LootType))));
 		Host.RegisterAsset("Sprites/Icons", Bundle(Enum.GetNames(typeof(CircleButton.Icon))));
 		Host.RegisterAsset("Sprites/Counters", Bundle(Enum.GetNames(typeof(Counter.Type))));
-		string[] trails = { "Default", "Comet", "Rainbow" };
+		Host.RegisterAsset("Share/ov_appstore_badge_en", Blank("ov_appstore_badge_en"));
+		Host.RegisterAsset("Share/ov_playstore_badge_en", Blank("ov_playstore_badge_en"));
 		for (int i = 0; i < trails.Length; i++)
 		{
 			GameObject trail = Host.Prefab(trails[i], typeof(TrailSkinRenderer));
@@ -117,11 +121,26 @@ public static class Scenes
 		return counter;
 	}
 
-	static CircleButton MakeCircleButton(string name, Transform parent, CircleButton.Icon icon)
+	/// <summary>
+	/// Wires the button's click to the handler, as the scene file does.
+	/// </summary>
+	static Button Wire(Button button, UnityAction handler)
+	{
+		button.onClick.AddListener(handler);
+		return button;
+	}
+
+	static Button MakeButton(string name, Transform parent, UnityAction handler)
+	{
+		return Wire(Make(name, parent, typeof(Image), typeof(Button)).GetComponent<Button>(), handler);
+	}
+
+	static CircleButton MakeCircleButton(string name, Transform parent, CircleButton.Icon icon, UnityAction handler)
 	{
 		CircleButton button = Make(name, parent, typeof(Button), typeof(Image), typeof(CircleButton)).GetComponent<CircleButton>();
 		button.icon = icon;
 		button.iconImage = Make<Image>("Icon", button.transform);
+		Wire(button.GetComponent<Button>(), handler);
 		return button;
 	}
 
@@ -250,14 +269,25 @@ public static class Scenes
 		swipe.swipeText = Label("SwipeHint", mSwipeHint.transform);
 
 		mPausePopup = Popup<PausePopupComponent>("PausePopup", "Pause");
+		MakeButton("Resume", mPausePopup.transform, mPausePopup.OnResumeButtonClicked);
+		mPausePopup.exitButton = MakeButton("Exit", mPausePopup.transform, mPausePopup.OnExitButtonClicked);
+		MakeButton("Tutorial", mPausePopup.transform, mPausePopup.OnTutorialButtonClicked);
+		mPausePopup.controlsButton = MakeButton("Controls", mPausePopup.transform, mPausePopup.OnGameplayButtonClicked);
+
 		mRatingPopup = Popup<RatingPopupComponent>("RatingPopup", "Do you like the game?");
-		mRatingPopup.star1 = Make<Image>("Star1", mRatingPopup.transform);
-		mRatingPopup.star2 = Make<Image>("Star2", mRatingPopup.transform);
-		mRatingPopup.star3 = Make<Image>("Star3", mRatingPopup.transform);
-		mRatingPopup.star4 = Make<Image>("Star4", mRatingPopup.transform);
-		mRatingPopup.star5 = Make<Image>("Star5", mRatingPopup.transform);
+		mRatingPopup.star1Button = MakeButton("Star1", mRatingPopup.transform, mRatingPopup.OnClickStar1);
+		mRatingPopup.star1 = mRatingPopup.star1Button.image;
+		mRatingPopup.star2 = MakeButton("Star2", mRatingPopup.transform, mRatingPopup.OnClickStar2).image;
+		mRatingPopup.star3 = MakeButton("Star3", mRatingPopup.transform, mRatingPopup.OnClickStar3).image;
+		mRatingPopup.star4 = MakeButton("Star4", mRatingPopup.transform, mRatingPopup.OnClickStar4).image;
+		mRatingPopup.star5 = MakeButton("Star5", mRatingPopup.transform, mRatingPopup.OnClickStar5).image;
+		MakeButton("Later", mRatingPopup.transform, mRatingPopup.OnClickLater);
 		mFiveStarsPopup = Popup<FiveStarsPopupComponent>("FiveStarsPopup", "Thank you! Rate us on the store?");
+		MakeButton("RateOnStore", mFiveStarsPopup.transform, mFiveStarsPopup.OnClickRateOnStore);
+		MakeButton("Later", mFiveStarsPopup.transform, mFiveStarsPopup.OnClickLater);
 		mContactPopup = Popup<ContactPopupComponent>("ContactPopup", "Tell us what we can do better?");
+		MakeButton("Contact", mContactPopup.transform, mContactPopup.OnClickContact);
+		MakeButton("Later", mContactPopup.transform, mContactPopup.OnClickLater);
 
 		mShareImage = Host.Prefab("ShareImage", typeof(SpriteRenderer), typeof(ShareImageComponent));
 		mShareImage.GetComponent<SpriteRenderer>().sprite = Blank("ShareImage", 512, 512);
@@ -272,7 +302,7 @@ public static class Scenes
 		TailSkinCell cell = mCell.GetComponent<TailSkinCell>();
 		cell.priceLabel = Make<TextMeshProUGUI>("Price", mCell.transform);
 		cell.iconImage = Make<Image>("Coin", mCell.transform);
-		cell.button = Make("Button", mCell.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
+		cell.button = MakeButton("Button", mCell.transform, cell.OnButtonClicked);
 		Label("Skin", cell.button.transform);
 	}
 
@@ -285,6 +315,7 @@ public static class Scenes
 		Canvas canvas = MakeScene();
 		HomeComponent home = Make<HomeComponent>("Home", null);
 		home.coinsCounter = MakeCounter("Coins", canvas.transform, Counter.Type.Coins);
+		Wire(home.coinsCounter.gameObject.AddComponent<Button>(), home.OnCoinsCounterClicked);
 		home.recordText = Label("Record", canvas.transform);
 		home.priceNoAdText = Label("NoAdsPrice", canvas.transform);
 		home.hero = Make<CustomableHero>("Hero", canvas.transform);
@@ -292,9 +323,12 @@ public static class Scenes
 		home.hero.GetComponent<HeroRenderer>().displayTrail = true;
 		home.hero.box = Make<HighlightBox>("Box", home.hero.transform);
 		home.hero.box.cornerRenderers = new[] { Make<SpriteRenderer>("Corner", home.hero.box.transform) };
-		home.customizeButton = Make("Customize", canvas.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
-		home.soundButton = MakeCircleButton("Sound", canvas.transform, CircleButton.Icon.SoundOn);
-		MakeCircleButton("NoAds", canvas.transform, CircleButton.Icon.NoAds);
+		home.customizeButton = MakeButton("Customize", canvas.transform, home.OnCustomizeButtonClicked);
+		home.playButton = MakeButton("Play", canvas.transform, home.OnPlayButtonClicked);
+		home.soundButton = MakeCircleButton("Sound", canvas.transform, CircleButton.Icon.SoundOn, home.OnSoundButtonClicked);
+		home.noAdsButton = MakeCircleButton("NoAds", canvas.transform, CircleButton.Icon.NoAds, home.OnNoAdsButtonClicked);
+		MakeCircleButton("Leaderboard", canvas.transform, CircleButton.Icon.Leaderboard, home.OnLeaderboardButtonClicked);
+		MakeCircleButton("Achievements", canvas.transform, CircleButton.Icon.Achievements, home.OnAchievementsButtonClicked);
 		home.scenery = MakeScenery();
 		home.canvas = canvas;
 		home.loaderPrefab = mLoader;
@@ -306,18 +340,18 @@ public static class Scenes
 		MakeScene();
 		GameplayComponent gameplay = Make<GameplayComponent>("Gameplay", null);
 		gameplay.clickFx = mClick;
-		gameplay.tapButton = MakeGameplayButton("Tap", ColorSet.Green, "Tap a side of the screen to move that way", Viewer("TapExample", gameplay.transform, typeof(TapExampleViewer)));
-		MakeGameplayButton("Swipe", ColorSet.Pink, "Swipe left or right to move that way", Viewer("SwipeExample", gameplay.transform, typeof(SwipeExampleViewer)));
+		gameplay.tapButton = MakeGameplayButton("Tap", ColorSet.Green, "Tap a side of the screen to move that way", Viewer("TapExample", gameplay.transform, typeof(TapExampleViewer)), gameplay.OnTapGameplayButtonClicked);
+		MakeGameplayButton("Swipe", ColorSet.Pink, "Swipe left or right to move that way", Viewer("SwipeExample", gameplay.transform, typeof(SwipeExampleViewer)), gameplay.OnSwipeGameplayButtonClicked);
 	}
 
-	static Button MakeGameplayButton(string title, ColorSet color, string description, ExampleViewer viewer)
+	static Button MakeGameplayButton(string title, ColorSet color, string description, ExampleViewer viewer, UnityAction handler)
 	{
 		GameplayButton button = Make(title + "Button", null, typeof(Image), typeof(Button), typeof(GameplayButton)).GetComponent<GameplayButton>();
 		button.color = color;
 		button.titleLabel = Label(title + "Title", button.transform, title);
 		button.descriptionLabel = Label(title + "Description", button.transform, description);
 		button.exampleViewer = viewer;
-		return button.GetComponent<Button>();
+		return Wire(button.GetComponent<Button>(), handler);
 	}
 
 	static void BuildGame()
@@ -360,7 +394,7 @@ public static class Scenes
 		game.scoreText.text = "0";
 		game.coinsCounter = MakeCounter("Coins", canvas.transform, Counter.Type.Coins);
 		game.diamondsCounter = MakeCounter("Diamonds", canvas.transform, Counter.Type.Diamond);
-		game.pauseButton = Make<Button>("Pause", canvas.transform);
+		game.pauseButton = MakeButton("Pause", canvas.transform, game.OnPauseButtonClicked);
 		game.pausePopupPrefab = mPausePopup;
 		game.clickFx = mClick;
 		game.gatePassedFX1 = game.gatePassedFX2 = Clip("gate");
@@ -375,6 +409,13 @@ public static class Scenes
 		Canvas canvas = MakeScene();
 		GameOverComponent gameOver = Make("GameOver", null, typeof(GeneralSharing), typeof(GameOverComponent)).GetComponent<GameOverComponent>();
 		gameOver.coinsCounter = MakeCounter("Coins", canvas.transform, Counter.Type.Coins);
+		Wire(gameOver.coinsCounter.gameObject.AddComponent<Button>(), gameOver.OnCoinsCounterClicked);
+		gameOver.replayButton = MakeButton("Replay", canvas.transform, gameOver.OnReplayButtonClicked);
+		MakeButton("Home", canvas.transform, gameOver.OnHomeButtonClicked);
+		gameOver.shareButton = MakeCircleButton("Share", canvas.transform, CircleButton.Icon.Share, gameOver.OnShareButtonClicked);
+		gameOver.noAdsButton = MakeCircleButton("NoAds", canvas.transform, CircleButton.Icon.NoAds, gameOver.OnNoAdsButtonClicked);
+		MakeCircleButton("Leaderboard", canvas.transform, CircleButton.Icon.Leaderboard, gameOver.OnLeaderboardButtonClicked);
+		MakeCircleButton("Achievements", canvas.transform, CircleButton.Icon.Achievements, gameOver.OnAchievementsButtonClicked);
 
 		ScoreViewer score = Make("Score", canvas.transform, typeof(Animator), typeof(ScoreViewer)).GetComponent<ScoreViewer>();
 		score.GetComponent<Animator>().AddEvent("ScoreDisplaying", "OnScoreDisplayingStarted");
@@ -400,7 +441,8 @@ public static class Scenes
 		gameOver.fiveStarsPopupPrefab = mFiveStarsPopup;
 		gameOver.contactPopupPrefab = mContactPopup;
 
-		RewardedVideoButton video = Make<RewardedVideoButton>("FreeCoins", canvas.transform);
+		RewardedVideoButton video = Make("FreeCoins", canvas.transform, typeof(Image), typeof(Button), typeof(RewardedVideoButton)).GetComponent<RewardedVideoButton>();
+		Wire(video.GetComponent<Button>(), video.OnRewardedVideoButtonClicked);
 		video.clickFx = mClick;
 		video.rewardText = Make<TextMeshProUGUI>("FreeCoins", video.transform);
 		video.rewardImage = Make("Badge", video.transform, typeof(Image));
@@ -412,6 +454,7 @@ public static class Scenes
 		TricksComponent tricks = Make<TricksComponent>("Tricks", null);
 		tricks.canvas = canvas;
 		tricks.descriptionLabel = Label("Trick", canvas.transform);
+		tricks.continueButton = MakeButton("Continue", canvas.transform, tricks.OnContinueButtonClicked);
 		tricks.clickFx = mClick;
 	}
 
@@ -419,8 +462,8 @@ public static class Scenes
 	{
 		Canvas canvas = MakeScene();
 		StoreComponent store = Make<StoreComponent>("Store", null);
-		store.backButton = Make("Back", canvas.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
-		store.restoreButton = Make<Button>("Restore", canvas.transform);
+		store.backButton = MakeButton("Back", canvas.transform, store.OnBackButtonClicked);
+		store.restoreButton = MakeButton("Restore", canvas.transform, store.OnRestoreButtonClicked);
 		ProductButton[] packs = Enumerable.Range(1, 4).Select(i =>
 		{
 			ProductButton pack = Make("Pack" + i, canvas.transform, typeof(Button), typeof(ProductButton)).GetComponent<ProductButton>();
@@ -432,6 +475,10 @@ public static class Scenes
 		store.pack2Button = packs[1];
 		store.pack3Button = packs[2];
 		store.pack4Button = packs[3];
+		Wire(packs[0].GetComponent<Button>(), store.OnProductPack1Clicked);
+		Wire(packs[1].GetComponent<Button>(), store.OnProductPack2Clicked);
+		Wire(packs[2].GetComponent<Button>(), store.OnProductPack3Clicked);
+		Wire(packs[3].GetComponent<Button>(), store.OnProductPack4Clicked);
 		store.coinsCounter = MakeCounter("Coins", canvas.transform, Counter.Type.Coins);
 		store.canvas = canvas;
 		store.backSprite = Blank("Back");
@@ -454,6 +501,7 @@ public static class Scenes
 		customization.coinsCounter = MakeCounter("Coins", canvas.transform, Counter.Type.Coins);
 		customization.scenery = MakeScenery();
 		customization.clickFx = mClick;
+		MakeButton("Back", canvas.transform, customization.OnBackButtonClicked);
 	}
 
 	#endregion

@@ -138,7 +138,7 @@ namespace UnityEngine.Purchasing
 		/// <summary>
 		/// For a test only: purchases from now on are answered paid, with this receipt.
 		/// </summary>
-		public static void AnswerPaid(string receipt)
+		internal static void AnswerPaid(string receipt)
 		{
 			mPaidReceipt = receipt;
 		}

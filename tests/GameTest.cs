@@ -34,12 +34,22 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>
-	/// Runs the start's commands, as a player types them.
+	/// Runs the start's commands, as a player types them; a click that finds no button fails.
 	/// </summary>
 	protected void Do(params string[] commands)
 	{
 		foreach (string command in commands)
-			Commands.Execute(command, Printed);
+			Assert.DoesNotContain("Nothing to click", Answer(command));
+	}
+
+	/// <summary>
+	/// What the start answers to a command.
+	/// </summary>
+	protected static string Answer(string command)
+	{
+		StringWriter answer = new StringWriter();
+		Commands.Execute(command, answer);
+		return answer.ToString();
 	}
 
 	/// <summary>
@@ -50,11 +60,9 @@ public abstract class GameTest : IDisposable
 		return Printed.ToString().Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith(prefix)).ToArray();
 	}
 
-	protected string Show()
+	protected static string Show()
 	{
-		StringWriter screen = new StringWriter();
-		Commands.Execute("show", screen);
-		return screen.ToString();
+		return Answer("show");
 	}
 
 	/// <summary>

@@ -27,6 +27,7 @@ public class JobTests : GameTest
 		Player.CreditCoins(120);
 		Player.Record = 15;
 		Player.SelectTailSkin(TailSkinProvider.Shared.GetSkin("comet"));
+		Do("wait 0.1");
 
 		string screen = Show();
 		Assert.Contains("Coins: 120", screen);
@@ -37,9 +38,8 @@ public class JobTests : GameTest
 		Assert.Equal(heroColor, hero.GetComponent<SpriteRenderer>().color);
 		Assert.NotNull(hero.GetComponent<SpriteRenderer>().sprite);
 		Assert.Equal(heroColor, Find<HomeComponent>().customizeButton.colors.normalColor);
-		TrailSkinRenderer trail = hero.GetComponentsInChildren<TrailSkinRenderer>().Single();
-		Assert.True(trail.IsActive);
-		Assert.Equal(Resources.Load<TrailSkinRenderer>("Trails/Comet").GetComponent<ParticleSystem>().main.startColor, trail.GetComponent<ParticleSystem>().main.startColor);
+		Assert.Contains("Hero: " + hero.Symbol.Color + " " + hero.Symbol.Shape + ", trail Comet", screen);
+		Assert.True(hero.GetComponentInChildren<TrailSkinRenderer>().IsActive);
 	}
 
 	[Fact]
@@ -82,8 +82,7 @@ public class JobTests : GameTest
 		Do("click OnTapGameplayButtonClicked");
 		Assert.Equal("Game", Host.ActiveScene);
 		Assert.Equal(PlayerManager.GameplayType.Touch, Player.GetSelectedGameplay());
-		Host.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(100f, 900f) });
-		Do("wait 0.3");
+		Do("left", "wait 0.3");
 		Assert.Equal(0, Find<HeroComponent>().Hero.PathPosition);
 
 		Do("click OnPauseButtonClicked", "click OnGameplayButtonClicked", "back");
@@ -99,6 +98,10 @@ public class JobTests : GameTest
 		Symbol firstSymbol = Find<HeroComponent>().Hero.Symbol;
 		Assert.Equal(RankColorSet.Purple.GetBackgroundColor(), Camera.main.backgroundColor);
 		Assert.Equal(RankColorSet.Purple.GetPrimaryColor(), Find<GameComponent>().paths[0].material.color);
+		Do("left", "left");
+		Assert.Equal(2, Find<HeroComponent>().Hero.PathPosition);
+		Do("right");
+		Assert.Equal(0, Find<HeroComponent>().Hero.PathPosition);
 
 		Play(() => Score == 10);
 		Assert.Equal(10, Score);
@@ -118,13 +121,10 @@ public class JobTests : GameTest
 		StartLaterRun();
 		GameComponent game = Find<GameComponent>();
 
-		Play(() => game.coinsCounter.countText.text == "1");
-		Assert.Equal("1", game.coinsCounter.countText.text);
-		Assert.Equal("[Sound] coin", Lines("[Sound]").Last());
-
-		GameEventManager.TriggerOnLootCollected(new Loot(Loot.LootType.Diamond, 0));
+		Play(() => game.diamondsCounter.countText.text == "1");
 		Assert.Equal("1", game.diamondsCounter.countText.text);
-		Assert.Equal("[Sound] diamond", Lines("[Sound]").Last());
+		Assert.Single(Lines("[Sound] diamond"));
+		Assert.Equal(Lines("[Sound] coin").Length.ToString(), game.coinsCounter.countText.text);
 		Assert.True(Player.HaveUnlockAchievement("ACHIEVEMENT_ID_FIRST_DIAMOND"));
 	}
 
@@ -199,24 +199,24 @@ public class JobTests : GameTest
 	[Fact]
 	public void GameOverShowsPointsRecordAndLootCoinsThenCreditsThemOnce()
 	{
+		Player.TrickDisplayed(Tricks.Loop);
 		StartLaterRun();
-		Play(() => Score == 2);
-		GameEventManager.TriggerOnLootCollected(new Loot(Loot.LootType.Coin, 0));
-		GameEventManager.TriggerOnLootCollected(new Loot(Loot.LootType.Coin, 0));
-		GameEventManager.TriggerOnLootCollected(new Loot(Loot.LootType.Diamond, 0));
+		GameComponent game = Find<GameComponent>();
+		Play(() => game.diamondsCounter.countText.text == "1");
+		int coins = int.Parse(game.coinsCounter.countText.text);
 		Die();
 
 		string screen = Show();
 		Assert.Contains("Points: " + LastScore, screen);
 		Assert.Contains("RecordTitle: New record", screen);
 		Assert.Contains("DiamondsDetails: 1 x <sprite=0>= 10", screen);
-		Assert.Contains("CoinsDetails: 2 x <sprite=0>= 2", screen);
+		Assert.Contains("CoinsDetails: " + coins + " x <sprite=0>= " + coins, screen);
 		Do("wait 1");
-		Assert.Contains("CoinsValue: 12", Show());
-		Assert.Equal(12, Player.Coins);
+		Assert.Contains("CoinsValue: " + (coins + 10), Show());
+		Assert.Equal(coins + 10, Player.Coins);
 
 		Do("click OnHomeButtonClicked");
-		Assert.Equal(12, Player.Coins);
+		Assert.Equal(coins + 10, Player.Coins);
 		Assert.Contains("Record: " + LastScore, Show());
 	}
 
@@ -226,8 +226,10 @@ public class JobTests : GameTest
 		StartLaterRun();
 		Die();
 
+		string screenshot = Path.Combine(Application.persistentDataPath, "screenshot.png");
+		File.Delete(screenshot);
 		Do("click OnShareButtonClicked", "wait 2");
-		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "screenshot.png")));
+		Assert.True(File.Exists(screenshot));
 		Assert.Contains("[Share] Play ColorShape | I scored 0 points", Printed.ToString());
 		Do("click OnLeaderboardButtonClicked", "click OnAchievementsButtonClicked");
 		Assert.Contains("[Social] shows the leaderboards", Printed.ToString());
@@ -238,7 +240,7 @@ public class JobTests : GameTest
 		Do("wait 1");
 		Assert.DoesNotContain("Message: Loading", Show());
 
-		Do("click GameOverComponent.OnCoinsCounterClicked");
+		Do("click OnCoinsCounterClicked");
 		Assert.Equal("Store", Host.ActiveScene);
 		Do("click OnBackButtonClicked");
 		Assert.Equal("Home", Host.ActiveScene);
@@ -336,8 +338,7 @@ public class JobTests : GameTest
 		Assert.DoesNotContain("Message: Loading", Show());
 		Assert.Equal(0, Player.Coins);
 
-		Do("click OnRestoreButtonClicked");
-		Assert.DoesNotContain("Message: Loading", Show());
+		Assert.StartsWith("Nothing to click", Answer("click OnRestoreButtonClicked"));
 		Do("click OnBackButtonClicked");
 		Assert.Equal("Home", Host.ActiveScene);
 	}
@@ -395,12 +396,25 @@ public class JobTests : GameTest
 		Scenes.Start();
 		Do("wait 1");
 		Assert.Equal("[Ads] banner shown", Lines("[Ads]").Last());
-		Do("click OnPlayButtonClicked");
+		Do("click OnCoinsCounterClicked");
+		Assert.Equal("[Ads] banner hidden", Lines("[Ads]").Last());
+		Do("click OnBackButtonClicked", "click OnPlayButtonClicked");
 		Assert.Equal("[Ads] banner hidden", Lines("[Ads]").Last());
 		Die();
-		Assert.Contains("[Ads] interstitial shown", Printed.ToString());
+		Assert.Single(Lines("[Ads] interstitial shown"));
 		Assert.Equal("[Ads] banner shown", Lines("[Ads]").Last());
 
+		Do("click OnReplayButtonClicked");
+		Die();
+		Do("click OnReplayButtonClicked", "click OnPauseButtonClicked", "click OnGameplayButtonClicked");
+		Assert.Equal("[Ads] banner hidden", Lines("[Ads]").Last());
+		Do("click OnSwipeGameplayButtonClicked");
+		Die();
+		Assert.Contains("Title: Do you like the game?", Show());
+		Assert.Equal(2, Lines("[Ads] interstitial shown").Length);
+
+		Do("click OnClickLater");
+		Assert.Equal("[Ads] banner shown", Lines("[Ads]").Last());
 		Player.ActivateAdFree();
 		Assert.Equal("[Ads] banner hidden", Lines("[Ads]").Last());
 		Printed.GetStringBuilder().Clear();
@@ -413,18 +427,15 @@ public class JobTests : GameTest
 	[Fact]
 	public void AnAchievementIsSentUntilThePlatformConfirmsItThenNeverAgain()
 	{
-		AchievementManager.UnlockTutorialAchievement();
-		Assert.False(Player.HaveUnlockAchievement(tutorialAchievement));
+		StartLaterRun();
+		Social.Reset();
+		Play(() => Score == 5);
+		Assert.False(Player.HaveUnlockAchievement("ACHIEVEMENT_ID_5_POINTS"));
 
-		Scenes.Start();
-		AchievementManager.UnlockTutorialAchievement();
-		AchievementManager.UnlockTutorialAchievement();
-		Assert.True(Player.HaveUnlockAchievement(tutorialAchievement));
-		Assert.Single(Printed.ToString().Split('\n'), l => l.Contains(tutorialAchievement));
-
-		AchievementManager.UnlockPointsAchievements(150);
-		Assert.True(Player.HaveUnlockAchievement("ACHIEVEMENT_ID_140_POINTS"));
-		Assert.False(Player.HaveUnlockAchievement("ACHIEVEMENT_ID_120_POINTS"));
+		Social.localUser.Authenticate(signedIn => { });
+		Play(() => Score == 7);
+		Assert.True(Player.HaveUnlockAchievement("ACHIEVEMENT_ID_5_POINTS"));
+		Assert.Equal(new[] { "[Social] achievement ACHIEVEMENT_ID_5_POINTS at 100%" }, Lines("[Social] achievement"));
 	}
 
 	[Fact]
@@ -485,24 +496,28 @@ public class JobTests : GameTest
 	public void TheLoaderSpinsClockwise()
 	{
 		Scenes.Start();
-		LoaderOverlay loader = Object.Instantiate(Find<HomeComponent>().loaderPrefab);
+		Do("click OnCoinsCounterClicked", "click OnProductPack4Clicked");
+		LoaderOverlay loader = Find<LoaderOverlay>();
+		float angle = loader.icon.transform.localEulerAngles.z;
 		Do("wait 0.5");
-		Assert.Equal(-loader.spinSpeed * 0.5f, loader.icon.transform.localEulerAngles.z, 1);
+		Assert.Equal(angle - loader.spinSpeed * 0.5f, loader.icon.transform.localEulerAngles.z, 1);
 	}
 
 	[Fact]
 	public void TheShareImageTakesTheRankColourOfItsScoreAndItsTexts()
 	{
+		Player.TrickDisplayed(Tricks.Loop);
 		StartLaterRun();
+		Play(() => Score == 10);
 		Die();
-		ShareImageComponent share = Object.Instantiate(Find<GameOverComponent>().shareImagePrefab).GetComponent<ShareImageComponent>();
-		share.Score = 25;
-		Do("wait 0.1");
+		Do("click OnShareButtonClicked", "wait 0.1");
+		ShareImageComponent share = Find<ShareImageComponent>();
 
-		Assert.Equal("25", share.scoreText.text);
-		Assert.Equal(RankColorSet.Red.GetPrimaryColor(), share.GetComponent<SpriteRenderer>().color);
+		Assert.Equal(LastScore.ToString(), share.scoreText.text);
+		Assert.Equal(RankColorSet.Pink.GetPrimaryColor(), share.GetComponent<SpriteRenderer>().color);
 		Assert.Equal("My score", share.myScoreText.text);
 		Assert.Equal("Download it now", share.downloadText.text);
+		Assert.NotNull(share.badgeAndroid.sprite);
 	}
 
 	[Fact]

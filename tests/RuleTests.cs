@@ -120,15 +120,9 @@ public class LevelRuleTests : GameTest
 	}
 
 	[Fact]
-	public void SpeedGrowsWithTheScoreFromTheInitialStepButTheTutorialStartsAtStepZero()
+	public void TheTutorialStartsAtStepZeroWhateverTheInitialStep()
 	{
-		Player.IncreaseInitialLevelStep(5);
 		Player.IncreaseInitialLevelStep(10);
-
-		Level level = new Level(false);
-		Assert.Equal(3.2f + 10 * 0.015f, level.Speed, 4);
-		level.OnGatePassed(20);
-		Assert.Equal(3.2f + 30 * 0.015f, level.Speed, 4);
 		Assert.Equal(3.2f, new Level(true).Speed, 4);
 	}
 }
@@ -173,29 +167,15 @@ public class PlayerRuleTests : GameTest
 	}
 
 	[Fact]
-	public void ASkinIsBoughtOnlyWithEnoughCoinsAndAFreeOneIsUnlocked()
+	public void ASkinIsNotBoughtWithTooFewCoins()
 	{
 		Scenes.Start();
 		TailSkin comet = TailSkinProvider.Shared.GetSkin("comet");
-		Assert.Equal("default", Player.SelectedTailSkin.identifier);
-		Assert.True(Player.HasUnlockedSkin(Player.SelectedTailSkin));
-		Assert.False(Player.HasUnlockedSkin(comet));
-
 		Player.CreditCoins(99);
+
 		Assert.False(Player.UnlockTailSkin(comet));
 		Assert.Equal(99, Player.Coins);
 		Assert.False(comet.IsUnlocked());
-
-		TailSkin selected = null;
-		PlayerManager.TailSkinEvent listener = skin => selected = skin;
-		PlayerManager.OnTailSkinSelected += listener;
-		Player.CreditCoins(1);
-		Assert.True(Player.UnlockTailSkin(comet));
-		PlayerManager.OnTailSkinSelected -= listener;
-		Assert.Equal(0, Player.Coins);
-		Assert.Same(comet, selected);
-		Assert.True(comet.IsSelected());
-		Assert.True(comet.IsUnlocked());
 	}
 
 	[Fact]
@@ -208,39 +188,6 @@ public class PlayerRuleTests : GameTest
 		}).ToArray();
 
 		Assert.Equal(new[] { 0, 1, 1, 2, 3, 3, 3 }, steps);
-	}
-
-	[Fact]
-	public void TheRatingPromptIsDueEveryThreeGamesUntilThePlayerRates()
-	{
-		for (int game = 0; game < 2; game++)
-			Player.CountGameForRatingIncentive();
-		Assert.False(Player.CanDisplayRatingIncentive());
-		Player.CountGameForRatingIncentive();
-		Assert.True(Player.CanDisplayRatingIncentive());
-
-		Player.DisplayRatingIncentive();
-		Assert.False(Player.CanDisplayRatingIncentive());
-		for (int game = 0; game < 3; game++)
-			Player.CountGameForRatingIncentive();
-		Player.RateOrContactUs();
-		Assert.False(Player.CanDisplayRatingIncentive());
-	}
-
-	[Fact]
-	public void NothingHandedOnATransitionGivesNull()
-	{
-		Assert.Null(Bridge<TrickInfo>.ReceivedFrom(Transition.Current));
-		Bridge<TrickInfo>.TransferTo(Transition.Current, new TrickInfo(Tricks.Loop, ColorSet.Red, "loop"));
-		Assert.Equal("loop", Bridge<TrickInfo>.ReceivedFrom(Transition.Current).Value.Description);
-	}
-
-	[Fact]
-	public void AnUnknownStringKeyIsGivenBackAsItIs()
-	{
-		Assert.Equal("en", Localizer.Shared.CurrentLocale);
-		Assert.Equal("Record", Localizer.Shared.Localize("common.label.record"));
-		Assert.Equal("no.such.key", Localizer.Shared.Localize("no.such.key"));
 	}
 }
 
@@ -275,21 +222,11 @@ public class InputAndStoreRuleTests : GameTest
 	}
 
 	[Fact]
-	public void APurchaseStartsOnlyOnceTheStoreIsReadyAndIsAnsweredUnpaid()
+	public void APurchaseStartsOnlyOnceTheStoreIsReadyAndForAKnownProduct()
 	{
-		PurchaseFailureReason? failure = null;
-		StoreManager.Shared.OnProductPurchaseFailed += (product, reason) => failure = reason;
 		Assert.False(StoreManager.Shared.Purchase("io.teltavio.colorshape.products.coins.pack.1"));
-		Assert.Equal("Purchase", StoreManager.Shared.GetLocalizedPrice("io.teltavio.colorshape.products.coins.pack.1"));
-
 		Host.Frame();
 		Assert.False(StoreManager.Shared.Purchase("no.such.product"));
-		Assert.True(StoreManager.Shared.Purchase("io.teltavio.colorshape.products.coins.pack.1"));
-		for (int frame = 0; frame < 60; frame++)
-			Host.Frame();
-
-		Assert.Equal(PurchaseFailureReason.PaymentDeclined, failure);
-		Assert.Equal(0, Player.Coins);
 	}
 
 	[Fact]

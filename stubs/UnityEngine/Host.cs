@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -401,8 +402,8 @@ namespace UnityEngine
 		#region Instantiate
 
 		/// <summary>
-		/// Clones the hierarchy, copies public and serialized fields (references inside the original
-		/// point at their clones), places it, then activates the clone.
+		/// Clones the hierarchy, copies public and serialized fields (references inside the original,
+		/// listeners' targets included, point at their clones), places it, then activates the clone.
 		/// </summary>
 		internal static T Instantiate<T>(T original, Transform parent, Vector3? position) where T : Object
 		{
@@ -475,6 +476,14 @@ namespace UnityEngine
 			{
 				Object mapped;
 				return map.TryGetValue(obj, out mapped) ? mapped : obj;
+			}
+			UnityEvent unityEvent = value as UnityEvent;
+			if (unityEvent != null)
+			{
+				UnityEvent copy = (UnityEvent)Activator.CreateInstance(value.GetType());
+				foreach (UnityAction call in unityEvent.mListeners)
+					copy.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), Remap(call.Target, map), call.Method));
+				return copy;
 			}
 			Array array = value as Array;
 			if (array != null)

@@ -54,6 +54,11 @@ namespace UnityEngine.UI
 
 	public class Button : Selectable
 	{
+		public class ButtonClickedEvent : UnityEvent
+		{
+		}
+
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 	}
 
 	public class ScrollRect : Behaviour
@@ -128,7 +133,39 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.Events
 {
+	public delegate void UnityAction();
+
 	public delegate void UnityAction<T0>(T0 arg0);
+
+	/// <summary>
+	/// The scene has no file here: the listeners that the host adds stand for the ones a scene
+	/// saves, so a clone of a prefab calls its own components, and the host reads their methods.
+	/// </summary>
+	public class UnityEvent
+	{
+		internal List<UnityAction> mListeners = new List<UnityAction>();
+
+		public void AddListener(UnityAction call)
+		{
+			mListeners.Add(call);
+		}
+
+		public int GetPersistentEventCount()
+		{
+			return mListeners.Count;
+		}
+
+		public string GetPersistentMethodName(int index)
+		{
+			return mListeners[index].Method.Name;
+		}
+
+		public void Invoke()
+		{
+			foreach (UnityAction call in mListeners.ToArray())
+				call();
+		}
+	}
 
 	public class UnityEvent<T0>
 	{

@@ -177,6 +177,7 @@ public class JobTests : GameTest
 		StartLaterRun();
 		Do("back");
 		Assert.Equal(0f, Time.timeScale);
+		Assert.StartsWith("Nothing to click", Answer("click OnPauseButtonClicked"));
 		Assert.Contains("Title: Pause", Show());
 		float y = Find<RowComponent>().transform.position.y;
 		Do("wait 1");

@@ -190,8 +190,8 @@ namespace UnityEngine.Purchasing.Security
 	}
 
 	/// <summary>
-	/// Checks a receipt with the keys it is given. This build's tangles hold none, so every receipt
-	/// is refused.
+	/// Would check a receipt with the keys it is given; this build's tangles hold none, so it
+	/// refuses every receipt.
 	/// </summary>
 	public class CrossPlatformValidator
 	{

@@ -447,8 +447,9 @@ public class JobTests : GameTest
 		Play(() => Score == 1);
 		Die();
 
-		Assert.Equal(new[] { "started", "paused", "resumed", "stopped", "metadata score = 1", "metadata coins = 0", "metadata diamonds = 0", "metadata new_record = True", "metadata best_record = 1" },
-			Lines("[Everyplay] ").Select(l => l.Substring("[Everyplay] ".Length).Replace("recording ", "")));
+		Assert.Equal(new[] { "[Everyplay] recording started", "[Everyplay] recording paused", "[Everyplay] recording resumed", "[Everyplay] recording stopped",
+			"[Everyplay] metadata score = 1", "[Everyplay] metadata coins = 0", "[Everyplay] metadata diamonds = 0", "[Everyplay] metadata new_record = True", "[Everyplay] metadata best_record = 1" },
+			Lines("[Everyplay]"));
 		Assert.Contains("[Analytics] gameOver points=1, coins=0, gameTime=", Printed.ToString());
 		Do("click OnShareButtonClicked");
 		Assert.Contains("[Analytics] share isNewRecord=True, points=1", Printed.ToString());

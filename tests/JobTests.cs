@@ -303,16 +303,20 @@ public class JobTests : GameTest
 		Assert.False(Player.CanDisplayRatingIncentive());
 	}
 
-	[Fact]
-	public void TheFirstRunOfTenPointsShowsTheLoopTrickOnce()
+	[Theory]
+	[InlineData(false, "Trick: Swipe left from the left lane", ColorSet.Pink)]
+	[InlineData(true, "Trick: Tap left from the left lane", ColorSet.Green)]
+	public void TheFirstRunOfTenPointsShowsTheLoopTrickOfTheChosenControlsOnce(bool tap, string trick, ColorSet colour)
 	{
 		StartLaterRun();
+		if (tap)
+			Do("click OnPauseButtonClicked", "click OnGameplayButtonClicked", "click OnTapGameplayButtonClicked");
 		Play(() => Score == 10);
 		Die();
 
 		Assert.Equal("Tricks", Host.ActiveScene);
-		Assert.Contains("Trick: Swipe left from the left lane", Show());
-		Assert.Equal(ColorSet.Pink, Find<SwipeExampleViewer>().TintColor);
+		Assert.Contains(trick, Show());
+		Assert.Equal(colour, (tap ? (ExampleViewer)Find<TapExampleViewer>() : Find<SwipeExampleViewer>()).TintColor);
 		Assert.True(Player.HasDisplayedTrick(Tricks.Loop));
 
 		Do("click OnContinueButtonClicked");
@@ -356,6 +360,7 @@ public class JobTests : GameTest
 		Assert.Equal(0, Player.Coins);
 		Assert.Equal("comet", Player.SelectedTailSkin.identifier);
 		Assert.True(Player.HaveUnlockAchievement("ACHIEVEMENT_ID_FIRST_TRAIL"));
+		Assert.Contains("[Analytics] purchasedTailSkin identifier=comet", Printed.ToString());
 		Assert.Contains("Coins: 0", Show());
 
 		Do("click OnButtonClicked 1");

@@ -76,10 +76,10 @@ public class ElectricArcRenderer : MonoBehaviour {
 		mLineRenderer.positionCount = 2 + numberOfMovingPoints;
 		int sections = mLineRenderer.positionCount - 1;
 
-		float distanceY = Mathf.Abs(Vector3.Distance(origin.position, destination.position));
+		float distanceY = Mathf.Abs(Vector3.Distance(origin.localPosition, destination.localPosition));
 		// Example: distance 4 with 3 moving points gives 4 sections of 1 unit each.
 		float yInterval = distanceY / sections;// y between each sections
-		float yCurrent = origin.position.y;
+		float yCurrent = origin.localPosition.y;
 		
 		Vector3[] positionsInLocalCoordinates = new Vector3[mLineRenderer.positionCount];
 		for (int i = 0; i < mLineRenderer.positionCount; i++) {

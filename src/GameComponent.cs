@@ -355,7 +355,7 @@ public class GameComponent : MonoBehaviour
 
 	private void BackTouchAndroid()
 	{
-		if (Input.GetKeyDown(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape) && pauseButton.interactable)
 		{
 			OnPauseButtonClicked();
 		}

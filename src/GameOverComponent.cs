@@ -301,12 +301,14 @@ public class GameOverComponent : MonoBehaviour
 		DismissIncentiveStoreRating ();
         AppManager.Instance.OpenRatingPage();
         PlayerManager.Instance.RateOrContactUs();
+		AdsManager.Instance.ShowBanner ();
 	}
 
 	private void SendMail() {
 		DismissContactPopup ();
         AppManager.Instance.SendUsEmail();
 		PlayerManager.Instance.RateOrContactUs ();
+		AdsManager.Instance.ShowBanner ();
 	}
 
 	private void BackTouchAndroid()

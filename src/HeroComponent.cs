@@ -98,9 +98,9 @@ public class HeroComponent : MonoBehaviour {
 		if (mHero == null || mHero.IsDead)
 			return;
 
-		// Exact float equality works because Lerp clamps t to 1 and returns the target exactly
-		// once the jump time has elapsed.
-		if (transform.position.x == mTargetHeroPosition.x)
+		// Lerp clamps t to 1 once the jump time has elapsed, but a + (b - a) may differ from b by
+		// float rounding, so the target is compared approximately.
+		if (Mathf.Approximately(transform.position.x, mTargetHeroPosition.x))
 		{
 			// A wrapped move runs in two legs: first off the screen edge, then teleport to the
 			// opposite edge and lerp to the end lane.
@@ -123,8 +123,8 @@ public class HeroComponent : MonoBehaviour {
 					transform.position = new Vector3(toWorldPoint.x + mHeroWidthSize / 2, transform.position.y, transform.position.z);
 				}
 
-				// Clearing the flag before SetTargetHeroPosition makes it take the else branch,
-				// resetting elapsed time and start at the new edge position.
+				// Clearing the flag before SetTargetHeroPosition makes it take the else branch, so
+				// the second leg runs from the new edge position to the end lane.
 				mMoveWithLoop = false;
 				SetTargetHeroPosition();
 			}
@@ -139,7 +139,8 @@ public class HeroComponent : MonoBehaviour {
 	}
 
 	void SetTargetHeroPosition() {
-		// In loop mode only the target changes; elapsed time and start are not reset here.
+		mElapsedTime = 0;
+		mStartHeroPosition = transform.position;
 		if (mMoveWithLoop) {
 			if (mMoveDirection == MoveDirection.Left) {
 				Vector3 toScreenPoint = new Vector3(0, 0, 1);
@@ -151,8 +152,6 @@ public class HeroComponent : MonoBehaviour {
 				mTargetHeroPosition = new Vector3(toWorldPoint.x + mHeroWidthSize / 2, transform.position.y, transform.position.z);
 			}
 		}  else {
-			mElapsedTime = 0;
-			mStartHeroPosition = transform.position;
 			mTargetHeroPosition = mEndHeroPosition;
 		}
 	}

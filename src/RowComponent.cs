@@ -43,8 +43,8 @@ public class RowComponent : MonoBehaviour {
 		mLoots = new GameObject[maxPool];
 		mLootComponents = new LootComponent[maxPool];
 		
-		// One shared pool for holes and barriers, filled with barriers at start; a hole slot swaps
-		// its object for a hole prefab on demand.
+		// One shared pool for holes and barriers, filled with barriers at start; a slot swaps its
+		// object for the other prefab on demand.
 		mObstacles = new GameObject[maxPool];
 		
 		mHoleComponents = new HoleComponent[maxPool];
@@ -227,8 +227,9 @@ public class RowComponent : MonoBehaviour {
 		}
 		
 		// A slot still holding a barrier is replaced by a new hole instance; the old barrier
-		// object is left inactive or active as it was and no longer referenced.
+		// object is destroyed.
 		if (mObstacles[mCurrentObstacle] == null || mObstacles[mCurrentObstacle].GetComponent<HoleComponent>() == null) {
+			Destroy(mObstacles[mCurrentObstacle]);
 			mObstacles[mCurrentObstacle] = Instantiate(holePrefab, Vector3.zero, Quaternion.identity) as GameObject;
 			mObstacles[mCurrentObstacle].transform.parent = transform;
 			mHoleComponents[mCurrentObstacle] = mObstacles[mCurrentObstacle].GetComponent<HoleComponent>();
@@ -247,8 +248,14 @@ public class RowComponent : MonoBehaviour {
 			mCurrentObstacle = 0;
 		}
 		
-		// Assumes the slot holds a barrier; if a hole replaced it earlier,
-		// mElectricBarrierComponents still points at the barrier's component, not this object.
+		// A slot holding a hole is likewise replaced by a new barrier instance.
+		if (mObstacles[mCurrentObstacle] == null || mObstacles[mCurrentObstacle].GetComponent<ElectricBarrierComponent>() == null) {
+			Destroy(mObstacles[mCurrentObstacle]);
+			mObstacles[mCurrentObstacle] = Instantiate(electricBarrierPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			mObstacles[mCurrentObstacle].transform.parent = transform;
+			mElectricBarrierComponents[mCurrentObstacle] = mObstacles[mCurrentObstacle].GetComponent<ElectricBarrierComponent>();
+		}
+		
 		mObstacles[mCurrentObstacle].SetActive(true);
 		mObstacles[mCurrentObstacle].transform.position = new Vector2(Paths[barrier.PathPosition].transform.position.x, 0.0f);
 		mElectricBarrierComponents[mCurrentObstacle].Barrier = barrier;

@@ -54,7 +54,7 @@ public class TricksComponent : MonoBehaviour {
 		mExampleViewer = Instantiate<ExampleViewer>(exampleViewerPrefab);
 		if (mExampleViewer != null) {
 			mExampleViewer.TintColor = mTrickInfo.Color;
-			mExampleViewer.transform.SetParent(canvas.transform);
+			mExampleViewer.transform.SetParent(canvas.transform, false);
 			
 			RectTransform rectTransform = mExampleViewer.GetComponent<RectTransform>();
 			rectTransform.anchoredPosition = Vector2.zero;

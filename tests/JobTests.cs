@@ -40,6 +40,10 @@ public class JobTests : GameTest
 		Assert.Equal(heroColor, Find<HomeComponent>().customizeButton.colors.normalColor);
 		Assert.Contains("Hero: " + hero.Symbol.Color + " " + hero.Symbol.Shape + ", trail Comet", screen);
 		Assert.True(hero.GetComponentInChildren<TrailSkinRenderer>().IsActive);
+		CircleButton leaderboard = Host.Roots.SelectMany(r => r.GetComponentsInChildren<CircleButton>()).Single(b => b.icon == CircleButton.Icon.Leaderboard);
+		Assert.Equal(AssetLoader.GetSprite(CircleButton.Icon.Leaderboard), leaderboard.iconImage.sprite);
+		Counter coins = Find<HomeComponent>().coinsCounter;
+		Assert.Equal(AssetLoader.GetSprite(coins), coins.GetComponent<UnityEngine.UI.Image>().sprite);
 	}
 
 	[Fact]
@@ -135,10 +139,17 @@ public class JobTests : GameTest
 	{
 		StartLaterRun();
 		HeroComponent hero = Find<HeroComponent>();
+		Row before = new Row(0f);
+		before.AddLevelElement(hole ? (LevelElement)new Barrier((hero.Hero.PathPosition + 1) % 3) : new Hole((hero.Hero.PathPosition + 1) % 3));
 		Row row = new Row(0f);
 		row.AddLevelElement(hole ? (LevelElement)new Hole(hero.Hero.PathPosition) : new Barrier(hero.Hero.PathPosition));
 
-		Host.Roots.Select(r => r.GetComponent<RowComponent>()).Last(r => r != null).Display(row, hero.transform.position);
+		RowComponent rowComponent = Host.Roots.Select(r => r.GetComponent<RowComponent>()).Last(r => r != null);
+		rowComponent.Display(before, hero.transform.position);
+		rowComponent.Display(row, hero.transform.position);
+		Do("wait 0.02");
+		Assert.Equal(hole ? 1 : 0, rowComponent.GetComponentsInChildren<HoleComponent>().Length);
+		Assert.Equal(hole ? 0 : 1, rowComponent.GetComponentsInChildren<ElectricBarrierComponent>().Length);
 		Do("wait 1");
 
 		Assert.True(hero.Hero.IsDead);
@@ -486,7 +497,7 @@ public class JobTests : GameTest
 	public void TheElectricArcJittersBetweenItsEnds()
 	{
 		StartLaterRun();
-		ElectricArcRenderer arc = Object.Instantiate(Find<RowComponent>().electricBarrierPrefab).GetComponentInChildren<ElectricArcRenderer>();
+		ElectricArcRenderer arc = Object.Instantiate(Find<RowComponent>().electricBarrierPrefab, new Vector3(0f, 2f, 0f), Quaternion.identity).GetComponentInChildren<ElectricArcRenderer>();
 		LineRenderer line = arc.GetComponent<LineRenderer>();
 		Do("wait 0.2");
 		float x = line.GetPosition(2).x;
@@ -496,6 +507,7 @@ public class JobTests : GameTest
 		Assert.Equal(arc.origin.localPosition, line.GetPosition(0));
 		Assert.Equal(arc.destination.localPosition, line.GetPosition(5));
 		Assert.InRange(line.GetPosition(2).x, -0.1f, 0.1f);
+		Assert.InRange(line.GetPosition(2).y, arc.destination.localPosition.y, arc.origin.localPosition.y);
 		Assert.NotEqual(x, line.GetPosition(2).x);
 	}
 

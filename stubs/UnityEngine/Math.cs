@@ -89,12 +89,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// t is clamped to 0–1, and at 1 the result is b exactly.
+		/// t is clamped to 0–1.
 		/// </summary>
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
-			if (t >= 1f)
-				return b;
 			t = Mathf.Clamp01(t);
 			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 		}
@@ -216,6 +214,15 @@ namespace UnityEngine
 		public static float Abs(float f)
 		{
 			return Math.Abs(f);
+		}
+
+		/// <summary>
+		/// True when the two differ by less than a millionth of the larger, or by a few of the
+		/// smallest floats near zero.
+		/// </summary>
+		public static bool Approximately(float a, float b)
+		{
+			return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
 		}
 
 		public static float Clamp01(float value)

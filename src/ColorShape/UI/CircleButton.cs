@@ -20,7 +20,7 @@ namespace ColorShape.UI {
 		public Image iconImage;
 
         private Button mButton;
-		private Icon mLoadedIcon;
+		private Icon? mLoadedIcon;
 		private Image mBackgroundImage;
 
 		/// <summary>

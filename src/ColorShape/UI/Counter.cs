@@ -17,7 +17,7 @@ namespace ColorShape.UI {
 		public TextMeshProUGUI countText;
 		
 		private int mCount;
-		private Type mLoadedType;
+		private Type? mLoadedType;
 		
 		private Image mBackgroundImage;
 		private HorizontalLayoutGroup mHorizontalLayoutGroup;

@@ -9,11 +9,11 @@ public struct GameScore {
 	/// The argument order mixes coin amounts with loot counts, and all of them are ints, so swapped
 	/// arguments still compile.
 	/// </summary>
-	public GameScore(int points, int earnedCoins, int earnedCoinsForCoinsLoots, int earnedCoinsForDiamondLoots, int bestRecord, bool isNewRecord, int countCoinLoots, int countDiamondLoots)
+	public GameScore(int points, int earnedCoins, int earnedCoinsForCoinLoots, int earnedCoinsForDiamondLoots, int bestRecord, bool isNewRecord, int countCoinLoots, int countDiamondLoots)
 	{
 		mPoints = points;
 		mEarnedCoins = earnedCoins;
-		mEarnedCoinsForCoinLoots = earnedCoinsForCoinsLoots;
+		mEarnedCoinsForCoinLoots = earnedCoinsForCoinLoots;
 		mEarnedCoinsForDiamondLoots = earnedCoinsForDiamondLoots;
 		mBestRecord = bestRecord;
 		mIsNewRecord = isNewRecord;

@@ -41,12 +41,12 @@ public class HoleComponent : MonoBehaviour {
 	void Update() {
 		// Centres each nozzle just beyond the hole end: half the hole length plus half the sprite
 		// height, e.g. length 2 with height 0.5 gives y = 1.25.
-		float nozzleeSize = (length + mUpNozzleRenderer.bounds.size.y) / 2;
-		upNozzle.transform.localPosition = new Vector3(0, nozzleeSize);
+		float nozzleOffset = (length + mUpNozzleRenderer.bounds.size.y) / 2;
+		upNozzle.transform.localPosition = new Vector3(0, nozzleOffset);
 		upNozzle.SetActive(showUpNozzle);
 
-		nozzleeSize = (length + mDownNozzleRenderer.bounds.size.y) / 2;
-		downNozzle.transform.localPosition = new Vector3(0, -nozzleeSize);
+		nozzleOffset = (length + mDownNozzleRenderer.bounds.size.y) / 2;
+		downNozzle.transform.localPosition = new Vector3(0, -nozzleOffset);
 		downNozzle.SetActive(showDownNozzle);
 
 

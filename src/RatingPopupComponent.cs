@@ -26,7 +26,7 @@ public class RatingPopupComponent: MonoBehaviour
   /// <summary>
   /// Set by the first star tap so later taps are ignored and only one rating is sent.
   /// </summary>
-  bool mStartClicked = false;
+  bool mStarClicked = false;
 
   void Start()
   {
@@ -48,8 +48,8 @@ public class RatingPopupComponent: MonoBehaviour
 
   public void OnClickStar1()
   {
-    if (mStartClicked) return;
-    mStartClicked = true;
+    if (mStarClicked) return;
+    mStarClicked = true;
     star1.color = ColorShape.ColorSet.Green.GetMainColor();
     AnalyticsColorShape.SendEventRate(1);
     StartCoroutine(WaitingBeforeStarUnder5Click(1));
@@ -57,8 +57,8 @@ public class RatingPopupComponent: MonoBehaviour
 
   public void OnClickStar2()
   {
-    if(mStartClicked) return;
-    mStartClicked = true;
+    if(mStarClicked) return;
+    mStarClicked = true;
     star1.color = ColorShape.ColorSet.Green.GetMainColor();
     star2.color = ColorShape.ColorSet.Green.GetMainColor();
     AnalyticsColorShape.SendEventRate(2);
@@ -67,8 +67,8 @@ public class RatingPopupComponent: MonoBehaviour
 
   public void OnClickStar3()
   {
-    if(mStartClicked) return;
-    mStartClicked = true;
+    if(mStarClicked) return;
+    mStarClicked = true;
     star1.color = ColorShape.ColorSet.Green.GetMainColor();
     star2.color = ColorShape.ColorSet.Green.GetMainColor();
     star3.color = ColorShape.ColorSet.Green.GetMainColor();
@@ -78,8 +78,8 @@ public class RatingPopupComponent: MonoBehaviour
 
   public void OnClickStar4()
   {
-    if(mStartClicked) return;
-    mStartClicked = true;
+    if(mStarClicked) return;
+    mStarClicked = true;
     star1.color = ColorShape.ColorSet.Green.GetMainColor();
     star2.color = ColorShape.ColorSet.Green.GetMainColor();
     star3.color = ColorShape.ColorSet.Green.GetMainColor();
@@ -90,8 +90,8 @@ public class RatingPopupComponent: MonoBehaviour
 
   public void OnClickStar5()
   {
-    if(mStartClicked) return;
-    mStartClicked = true;
+    if(mStarClicked) return;
+    mStarClicked = true;
     star1.color = ColorShape.ColorSet.Green.GetMainColor();
     star2.color = ColorShape.ColorSet.Green.GetMainColor();
     star3.color = ColorShape.ColorSet.Green.GetMainColor();

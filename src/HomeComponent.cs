@@ -212,7 +212,7 @@ public class HomeComponent : MonoBehaviour {
 			// The overlay is instantiated lazily once under the canvas and afterwards only toggled
 			// active or inactive.
 			if (mLoader == null) {
-				mLoader = GameObject.Instantiate(loaderPrefab) as LoaderOverlay;
+				mLoader = GameObject.Instantiate(loaderPrefab);
 				mLoader.transform.SetParent(canvas.transform, false);
 			}
 			mLoader.gameObject.SetActive(true);

@@ -51,16 +51,16 @@ public class RowComponent : MonoBehaviour {
 		mElectricBarrierComponents = new ElectricBarrierComponent[maxPool];
 		
 		for (int i = 0; i < maxPool; i++) {
-			mGates[i] = Instantiate(gatePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			mGates[i] = Instantiate(gatePrefab, Vector3.zero, Quaternion.identity);
 			mGates[i].transform.parent = transform;
 			mGateComponents[i] = mGates[i].GetComponent<GateComponent>();
 			
-			mLoots[i] = Instantiate(lootPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			mLoots[i] = Instantiate(lootPrefab, Vector3.zero, Quaternion.identity);
 			mLoots[i].transform.parent = transform;
 			mLootComponents[i] = mLoots[i].GetComponent<LootComponent>();
 			
 			// Only barriers are pre-built here, so mHoleComponents starts all null.
-			mObstacles[i] = Instantiate(electricBarrierPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			mObstacles[i] = Instantiate(electricBarrierPrefab, Vector3.zero, Quaternion.identity);
 			mObstacles[i].transform.parent = transform;
 			mElectricBarrierComponents[i] = mObstacles[i].GetComponent<ElectricBarrierComponent>();
 		}
@@ -230,7 +230,7 @@ public class RowComponent : MonoBehaviour {
 		// object is destroyed.
 		if (mObstacles[mCurrentObstacle] == null || mObstacles[mCurrentObstacle].GetComponent<HoleComponent>() == null) {
 			Destroy(mObstacles[mCurrentObstacle]);
-			mObstacles[mCurrentObstacle] = Instantiate(holePrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			mObstacles[mCurrentObstacle] = Instantiate(holePrefab, Vector3.zero, Quaternion.identity);
 			mObstacles[mCurrentObstacle].transform.parent = transform;
 			mHoleComponents[mCurrentObstacle] = mObstacles[mCurrentObstacle].GetComponent<HoleComponent>();
 		}
@@ -251,7 +251,7 @@ public class RowComponent : MonoBehaviour {
 		// A slot holding a hole is likewise replaced by a new barrier instance.
 		if (mObstacles[mCurrentObstacle] == null || mObstacles[mCurrentObstacle].GetComponent<ElectricBarrierComponent>() == null) {
 			Destroy(mObstacles[mCurrentObstacle]);
-			mObstacles[mCurrentObstacle] = Instantiate(electricBarrierPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			mObstacles[mCurrentObstacle] = Instantiate(electricBarrierPrefab, Vector3.zero, Quaternion.identity);
 			mObstacles[mCurrentObstacle].transform.parent = transform;
 			mElectricBarrierComponents[mCurrentObstacle] = mObstacles[mCurrentObstacle].GetComponent<ElectricBarrierComponent>();
 		}

@@ -145,7 +145,7 @@ namespace ColorShape.UI
 
             int value = start;
             // With duration 0.5, rate is 2, so t reaches 1 after about half a second.
-            float rate = (float)1 / duration;
+            float rate = 1f / duration;
             float t = 0;
 
             while(t < 1)

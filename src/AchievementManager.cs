@@ -9,13 +9,10 @@ public static class AchievementManager
     public static void UnlockAchievement(string achievementIdAndroid, string achievementIdIOS)
     {
         // Only the Android id is used. The iOS argument is ignored on every platform.
-        string achievementId;
-        achievementId = achievementIdAndroid;
-       
-        if(Singleton<PlayerManager>.Instance.HaveUnlockAchievement(achievementId))
+        if(Singleton<PlayerManager>.Instance.HaveUnlockAchievement(achievementIdAndroid))
             return;
 
-        SocialManager.UnlockAchievement(achievementId);
+        SocialManager.UnlockAchievement(achievementIdAndroid);
     }
     #endregion
 

@@ -359,9 +359,7 @@ public class Level
   {
     // Takes the oldest queued gates row; this throws if none is queued.
     GatesRow gatesRow = mGatesRows.ElementAt(0);
-    Symbol heroSymbol = null;
-
-    heroSymbol = gatesRow.HeroSymbol;
+    Symbol heroSymbol = gatesRow.HeroSymbol;
 
     mGatesRows.RemoveAt(0);
 

@@ -52,7 +52,7 @@ public class TailSkinProvider
 		if (defaultSkin != null)
 			return defaultSkin;
 		
-		return Shared.mLoadedSkins.FirstOrDefault(); // or first
+		return mLoadedSkins.FirstOrDefault(); // or first
 	}
 
 	#endregion

@@ -12,8 +12,7 @@ namespace ColorShape
             Array values = Enum.GetValues(typeof(T));
             // The int Range upper bound is exclusive, so the index is always a valid array
             // position.
-            T randomBar = (T)values.GetValue(UnityEngine.Random.Range(0, values.Length));
-            return randomBar;
+            return (T)values.GetValue(UnityEngine.Random.Range(0, values.Length));
         }
 
         public static T GetRandomElement<T>(this List<T> list) {

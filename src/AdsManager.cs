@@ -14,7 +14,7 @@ public class AdsManager : Singleton<AdsManager>
 	const string bannerAdUnitId = "ca-app-pub-3940256099942544/6300978111";
 	const string interstitialAdUnitId = "ca-app-pub-3940256099942544/1033173712";
 	const string rewardedVideoAdUnitId = "ca-app-pub-3940256099942544/5224354917";
-	const int coinsByRewardedVideo = 50;
+	public const int coinsByRewardedVideo = 50;
 
 	#endregion
 

@@ -19,8 +19,8 @@ public class RewardedVideoButton : MonoBehaviour
 
     void Start()
     {
-        // The badge text always advertises a fixed 50 coins.
-        rewardText.text = string.Format("{0}\n+{1} <sprite=0>", Localizer.Shared.Localize("common.label.free"), 50);
+        // The badge advertises the coins that a watched video credits.
+        rewardText.text = string.Format("{0}\n+{1} <sprite=0>", Localizer.Shared.Localize("common.label.free"), AdsManager.coinsByRewardedVideo);
         // The ad events may arrive off the main thread, so every show or hide goes through the
         // main-thread dispatcher, including this first check.
         UnityMainThreadDispatcher.Instance().Enqueue(Display());

@@ -89,10 +89,12 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// t is clamped to 0–1.
+		/// t is clamped to 0–1, and at 1 the result is b exactly.
 		/// </summary>
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 		{
+			if (t >= 1f)
+				return b;
 			t = Mathf.Clamp01(t);
 			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 		}

@@ -172,7 +172,7 @@ public class HeroComponent : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Presumably called from an animation event after "Change Symbol"; the Shape enum value
+	/// Called from the animation event of "Change Symbol"; the Shape enum value
 	/// indexes colliders, so the array needs one entry per shape in enum order.
 	/// </summary>
 	void DisplaySymbol() {

@@ -81,10 +81,10 @@ public class HomeComponent : MonoBehaviour {
 	}
 
 	public void OnCoinsCounterClicked() {
-		NavigationInfo fromDetail = new NavigationInfo("Home");
+		NavigationInfo navigationInfo = new NavigationInfo("Home");
 		// The origin scene is handed over before loading Store, so Store can navigate back to
 		// Home.
-		Bridge<NavigationInfo>.TransferTo(Transition.Current, fromDetail);
+		Bridge<NavigationInfo>.TransferTo(Transition.Current, navigationInfo);
 
 		SceneManager.LoadSceneAsync("Store", LoadSceneMode.Single);
 		Singleton<SoundManager>.Instance.Play(clickFx);
